@@ -75,13 +75,13 @@ public class ActionList : ChildViewBase<IActionListViewModel>
             grid.AddComponentParameter(17, "Class", "relative");
             grid.AddAttribute(18, "ChildContent", (RenderFragment)(item =>
             {
-                item.OpenComponent<MudChipSet>(19);
-                item.AddComponentParameter(20, "Filter", true);
+                item.OpenComponent<MudChipSet<string>>(19);
+                item.AddComponentParameter(20, "SelectionMode", SelectionMode.ToggleSelection);
                 item.AddAttribute(21, "ChildContent", (RenderFragment)(chips =>
                 {
                     foreach (var filter in ViewModel.Filters)
                     {
-                        chips.OpenComponent<MudChip>(22);
+                        chips.OpenComponent<MudChip<string>>(22);
                         chips.AddComponentParameter(23, "Text", filter);
                         // Each lambda captures its own filter, because foreach gives a new
                         // variable on every pass.

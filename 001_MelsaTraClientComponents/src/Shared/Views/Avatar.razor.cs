@@ -46,7 +46,7 @@ namespace MelsaTra.Client.Components.Shared.Views
                 builder.AddComponentParameter(3, nameof(MudAvatar.Style), AvatarStyle);
                 // Command must be set before a click, and the letter branch needs Name; both are
                 // dereferenced with the null-forgiving operator.
-                builder.AddComponentParameter(4, "onclick", (Action)(() => Command!.HandleExecute(null)));
+                builder.AddComponentParameter(4, "onclick", (System.Action)(() => Command!.HandleExecute(null)));
                 builder.AddAttribute(5, nameof(MudAvatar.ChildContent), (RenderFragment)(builder2 =>
                 {
                     builder2.AddContent(6, AvatarLetter);
@@ -58,7 +58,7 @@ namespace MelsaTra.Client.Components.Shared.Views
                 builder.OpenComponent<MudAvatar>(7);
                 builder.AddComponentParameter(8, nameof(MudAvatar.Rounded), true);
                 builder.AddComponentParameter(9, nameof(MudAvatar.Size), Size);
-                builder.AddComponentParameter(10, "onclick", (Action)(() => Command!.HandleExecute(null)));
+                builder.AddComponentParameter(10, "onclick", (System.Action)(() => Command!.HandleExecute(null)));
                 builder.AddAttribute(11, nameof(MudAvatar.ChildContent), (RenderFragment)(builder2 =>
                 {
                     builder2.OpenElement(12, "img");
@@ -66,7 +66,7 @@ namespace MelsaTra.Client.Components.Shared.Views
                     builder2.AddAttribute(14, "class", "mud-image object-fill object-center");
                     // The browser's error event triggers this handler, and Blazor re-renders after
                     // it, so the flag change takes effect without calling StateHasChanged.
-                    builder2.AddAttribute(15, "onerror", (Action)(() => OnImageError()));
+                    builder2.AddAttribute(15, "onerror", (System.Action)(() => OnImageError()));
                     builder2.CloseElement();
                 }));
                 builder.CloseComponent();

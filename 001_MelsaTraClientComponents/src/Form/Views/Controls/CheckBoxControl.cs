@@ -21,8 +21,8 @@ namespace MelsaTra.Client.Components.Form.Views.Controls
         __builder2.OpenComponent<MudCheckBox<bool?>>(3);
         __builder2.AddComponentParameter(4, "Label", Label);
         __builder2.AddComponentParameter(5, "Disabled", ReadOnly);
-        __builder2.AddComponentParameter(6, "Checked", Checked);
-        __builder2.AddComponentParameter(7, "CheckedChanged", EventCallback.Factory.Create<bool?>(this, OnCheckedChanged));
+        __builder2.AddComponentParameter(6, "Value", Checked);
+        __builder2.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<bool?>(this, OnCheckedChanged));
         // Tri-state only for optional fields; a required field has no unset state.
         __builder2.AddComponentParameter(8, "TriState", !Required);
         __builder2.AddComponentParameter(9, "Color", Color.Primary);

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MelsaTra.Client.Core.MVVM.Abstraction;
+using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Components.Form.ViewModels.Dialogs;
 using MelsaTra.Client.Components.Form.Views.Components;
 using MelsaTra.Client.Components.Form.Views.Controls;
 using MelsaTra.Contracts.Models.Form;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 
 namespace MelsaTra.Client.Components.Form.Views.Dialogs
@@ -22,7 +24,7 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
         {
             __builder.OpenComponent<MudBlazor.MudDialog>(0);
             __builder.AddComponentParameter(1, "DefaultFocus", DefaultFocus.FirstChild);
-            __builder.AddComponentParameter(2, "DisableSidePadding", true);
+            __builder.AddComponentParameter(2, "Gutters", false);
             __builder.AddComponentParameter(3, "DialogContent", (RenderFragment)RenderDialogContent);
             __builder.CloseComponent();
         }
@@ -35,6 +37,20 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
         {
             ViewModel.DialogInstance = MudDialog;
             ViewModel.Field = Field;
+        }
+
+        /// <summary>
+        /// The form validates the field with the view model's validator, and hands itself to the
+        /// view model so Save can run that validation.
+        /// </summary>
+        private void RenderDialogContent(RenderTreeBuilder __builder)
+        {
+            __builder.OpenComponent<MudForm>(4);
+            __builder.AddComponentParameter(5, "Model", ViewModel.Field);
+            __builder.AddComponentParameter(6, "Validation", ViewModel.Validator.ValidateValue);
+            __builder.AddComponentParameter(7, "ChildContent", (RenderFragment)RenderFieldContent);
+            __builder.AddComponentReferenceCapture(8, SetFormReference);
+            __builder.CloseComponent();
         }
 
         private void RenderFieldContent(RenderTreeBuilder __builder)
@@ -150,8 +166,8 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
                 __builder4.OpenComponent<MudCheckBox<bool>>(69);
                 __builder4.AddComponentParameter(70, "Color", Color.Primary);
                 __builder4.AddComponentParameter(71, "Label", ViewModel.Localizer["ReadOnly"].Value);
-                __builder4.AddComponentParameter(72, "Checked", ViewModel.Field.ReadOnly);
-                __builder4.AddComponentParameter(73, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => ViewModel.Field.ReadOnly = value));
+                __builder4.AddComponentParameter(72, "Value", ViewModel.Field.ReadOnly);
+                __builder4.AddComponentParameter(73, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => ViewModel.Field.ReadOnly = value));
                 __builder4.CloseComponent();
             }));
             __builder3.CloseComponent();
@@ -162,8 +178,8 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
                 __builder4.OpenComponent<MudCheckBox<bool>>(78);
                 __builder4.AddComponentParameter(79, "Color", Color.Primary);
                 __builder4.AddComponentParameter(80, "Label", ViewModel.Localizer["Required"].Value);
-                __builder4.AddComponentParameter(81, "Checked", ViewModel.Field.Required);
-                __builder4.AddComponentParameter(82, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => ViewModel.Field.Required = value));
+                __builder4.AddComponentParameter(81, "Value", ViewModel.Field.Required);
+                __builder4.AddComponentParameter(82, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => ViewModel.Field.Required = value));
                 __builder4.CloseComponent();
             }));
             __builder3.CloseComponent();
@@ -173,7 +189,7 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
             __builder3.AddComponentParameter(86, "Class", "d-flex justify-end");
             __builder3.AddComponentParameter(87, "ChildContent", (RenderFragment)(__builder4 => {
                 __builder4.OpenComponent<MudButton>(88);
-                __builder4.AddComponentParameter(89, "Command", ViewModel.CancelCommand);
+                __builder4.AddComponentParameter(89, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.CancelCommand.HandleExecute(null)));
                 __builder4.AddComponentParameter(90, "ChildContent", (RenderFragment)(__builder5 => {
                     __builder5.AddContent(91, ViewModel.Localizer["Cancel"].Value);
                 }));
@@ -183,7 +199,7 @@ namespace MelsaTra.Client.Components.Form.Views.Dialogs
                 __builder4.AddComponentParameter(94, "class", "ml-2");
                 // Saving and cancelling run through the view model's commands, which own closing
                 // the dialog.
-                __builder4.AddComponentParameter(95, "Command", ViewModel.SaveCommand);
+                __builder4.AddComponentParameter(95, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ViewModel.SaveCommand.HandleExecute(null)));
                 __builder4.AddComponentParameter(96, "Variant", Variant.Filled);
                 __builder4.AddComponentParameter(97, "Color", Color.Primary);
                 __builder4.AddComponentParameter(98, "ChildContent", (RenderFragment)(__builder5 => {

@@ -8,7 +8,6 @@ using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Core.Validation;
 using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Client.Integrations.Validators;
-using MelsaTra.Contracts.Models.Api;
 using MelsaTra.Contracts.Models.Integration;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -98,7 +97,7 @@ public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrati
                 OnFormSaved?.Invoke(result.Data);
             }
         } else{
-            Contracts.Services.Wrapper.IResult<IDictionary<string, IList<ValidationError>>> result = await _integrationApiService.Update(Integration);
+            Contracts.Services.Wrapper.IResult result = await _integrationApiService.Update(Integration);
             if (result.Succeeded){
                 OnFormSaved?.Invoke(Integration.Id);
             }

@@ -1,16 +1,10 @@
-using MelsaTra.Client.Components.JsonPropertyGrid.Interfaces;
 using MelsaTra.Client.Components.Shared.Interfaces;
-using MelsaTra.Client.Components.ValidationGrid.Interfaces;
-using MelsaTra.Client.Components.ValidationGrid.ViewModels;
 using MelsaTra.Client.Core.Api;
-using MelsaTra.Client.Core.ExtensionMethods;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Client.Integrations.MVVM.Abstraction;
 using MelsaTra.Contracts.Enums;
 using MelsaTra.Contracts.Models.Integration;
-using MelsaTra.Contracts.Models.Integration.Requests;
 using MelsaTra.Contracts.Services.Wrapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -42,18 +36,6 @@ public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrati
   /// </summary>
 	private IStringLocalizer<IntegrationFormViewModel>? _localizer;
 	/// <summary>
-  /// Provides methods for handling validation grids and related operations.
-  /// </summary>
-	private readonly IValidationGridHandler _validationGrid;
-	/// <summary>
-  /// Provides on-demand configuration options for use when the options are requested and monitored for changes.
-  /// </summary>
-	private readonly IOptionsSnapshot<IntegrationFormOptions> _formOptions;
-	/// <summary>
-  /// Provides functionality to resolve assembly types from a string or other representations.
-  /// </summary>
-	private readonly IAssemblyTypeResolver _typeResolver;
-	/// <summary>
 	/// Tailwind-style and MudBlazor utility classes for the file drop zone; DragClass starts from
 	/// this value and can be reset back to it.
 	/// </summary>
@@ -77,19 +59,10 @@ public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrati
 	 [ObservableProperty] private bool _isLoading;
 	 [ObservableProperty] private bool _isProcessing;
 	 /// <summary>
-	 /// Marked null! so the compiler accepts it, but it holds no object until one is assigned;
-	 /// reading it before then yields null.
-	 /// </summary>
-	 [ObservableProperty] private IntegrationDto _integration = null!;
-	 /// <summary>
 	 /// Starts from the default class so the drop zone looks right before any drag event changes
 	 /// it.
 	 /// </summary>
 	 [ObservableProperty] private string _dragClass = DefaultDragClass;
-	/// <summary>
-	/// Provides access to the localized string resources for the current instance.
-	/// </summary>
-	public IStringLocalizer? Localizer => _localizer;
 	/// <summary>
 	/// Gets the event that is raised when an integration operation is complete, providing the resulting GUID.
 	/// </summary>

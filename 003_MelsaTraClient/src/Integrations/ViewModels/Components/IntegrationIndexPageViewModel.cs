@@ -1,13 +1,9 @@
 using MelsaTra.Client.Components.Shared.Interfaces;
 using MelsaTra.Client.Core.Api;
-using MelsaTra.Client.Core.ApplicationState;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Client.Integrations.MVVM.Abstraction;
-using MelsaTra.Client.Integrations.Views.Dialogs.AddIntegration;
-using MelsaTra.Contracts.Models.Common;
-using MelsaTra.Contracts.Models.Integration.Requests;
+using MelsaTra.Client.Sessions.Interfaces;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Extensions.Localization;
@@ -26,7 +22,7 @@ namespace MelsaTra.Client.Integrations.ViewModels.Components;
 /// <param name="modelFactory">Factory for creating model instances with dependency injection.</param>
 /// <param name="localizer">The string localizer for resource-based localization.</param>
 /// <param name="headerViewModelFactory">Factory for creating header view model instances.</param>
-public sealed partial class IntegrationIndexPageViewModel : ViewModelBase, IIntegrationIndexPageViewModel
+public sealed partial class IntegrationIndexPageViewModel : ViewModelBase
 {
 	/// <summary>
 	/// Provides services for managing and interacting with integration-related operations, such as fetching, updating, and managing integration data through the API.
@@ -44,11 +40,11 @@ public sealed partial class IntegrationIndexPageViewModel : ViewModelBase, IInte
 	/// <summary>
 	/// Gets or sets the current header view model, which encapsulates the state and behavior for the header section of the view.
 	/// </summary>
-	[ObservableProperty] private IHeaderViewModel _headerViewModel = null!;
+	[ObservableProperty] private IIntegrationListHeaderViewModel _headerViewModel = null!;
 	/// <summary>
 	/// Gets or sets the list view model instance used for displaying and managing a collection of items in the integration page.
 	/// </summary>
-	[ObservableProperty] private IListViewModel? _listViewModel;
+	[ObservableProperty] private IIntegrationCardListViewModel? _listViewModel;
 
 	/// <summary>
 	/// Null until a route is assigned.
@@ -63,5 +59,5 @@ public sealed partial class IntegrationIndexPageViewModel : ViewModelBase, IInte
 	/// <summary>
 	/// Service that keeps UI state and handles route changes for this page.
 	/// </summary>
-	private readonly IViewStateService _viewStateService;
+	private readonly INavigationManager _viewStateService;
 }

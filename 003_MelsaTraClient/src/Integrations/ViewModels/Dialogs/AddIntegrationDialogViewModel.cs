@@ -8,6 +8,7 @@ using MelsaTra.Client.Settings.ViewModels.Components;
 using MelsaTra.Contracts.Models.Integration;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using Microsoft.Extensions.Localization;
 using MudBlazor;
 
 namespace MelsaTra.Client.Integrations.ViewModels.Dialogs;
@@ -15,6 +16,7 @@ namespace MelsaTra.Client.Integrations.ViewModels.Dialogs;
 public partial class AddIntegrationDialogViewModel : ViewModelBase
 {
     private readonly IModelFactory _modelFactory;
+    private readonly IStringLocalizer _localizer;
 
     [ObservableProperty]
     private IIntegrationFormViewModel _integrationForm;
@@ -29,8 +31,10 @@ public partial class AddIntegrationDialogViewModel : ViewModelBase
     private IntegrationAddType _addType;
 
     public AddIntegrationDialogViewModel(
-        [NotNull] IModelFactory modelFactory)
+        [NotNull] IModelFactory modelFactory,
+        [NotNull] IStringLocalizer<AddIntegrationDialogViewModel> localizer)
     {
+        _localizer = localizer ?? throw new ArgumentNullException(nameof(localizer));
         _modelFactory = modelFactory ?? throw new ArgumentNullException(nameof(modelFactory));
     }
 

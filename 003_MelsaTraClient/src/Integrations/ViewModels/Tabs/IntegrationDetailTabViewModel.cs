@@ -5,7 +5,6 @@ using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Client.Integrations.ViewModels.Components;
-using MelsaTra.Client.Integrations.ViewModels.Modals;
 using MelsaTra.Contracts.Enums;
 using MelsaTra.Contracts.Models.Integration;
 using CommunityToolkit.Mvvm.ComponentModel;

@@ -1,7 +1,9 @@
 using MelsaTra.Client.Core.MVVM.Abstraction;
+using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.ViewModels.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 
 namespace MelsaTra.Client.Integrations.Views.Components;
@@ -29,8 +31,8 @@ public class AddIntegrationButton : ViewBase<IntegrationButtonViewModel>
     global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Variant.Filled));
     // Clicking goes through the command, so the button also follows the command's CanExecute
     // state.
-    __builder.AddComponentParameter(6, "Command", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.ShowCreateIntegrationDialogCommand));
+    __builder.AddComponentParameter(6, "OnClick", 
+    EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowCreateIntegrationDialogCommand.HandleExecute(null)));
     __builder.AddAttribute(7, "ChildContent", 
     (RenderFragment)((__builder2) => {
         // The label is looked up through the view model's localizer with the English text as key;

@@ -1,10 +1,12 @@
 using System.ComponentModel;
 using MelsaTra.Client.Components.Shared.Views;
 using MelsaTra.Client.Core.MVVM.Abstraction;
+using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Contracts.Models.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 
 namespace MelsaTra.Client.Integrations.Views.Components;
@@ -72,7 +74,7 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
             (RenderFragment)((__builder4) => {
                 // The status chip's color, icon and text all come from the view model, so the
                 // mapping from status to look is kept there, not in this markup.
-                __builder4.OpenComponent<MudChip>(19);
+                __builder4.OpenComponent<MudChip<string>>(19);
                 __builder4.AddComponentParameter(20, "Color", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.StatusColor));
                 __builder4.AddComponentParameter(21, "Icon", 
@@ -121,12 +123,10 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
                 // show different actions for different integrations.
                 __builder4.AddComponentParameter(37, "Style", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.ButtonStyle));
-                __builder4.AddComponentParameter(38, "Command", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.ClickCommand));
                 // The integration itself is passed as the command parameter so one shared command
                 // can tell which card was clicked.
-                __builder4.AddComponentParameter(39, "CommandParameter", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<object>(this.ViewModel.Integration));
+                __builder4.AddComponentParameter(38, "OnClick", 
+                EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ClickCommand.HandleExecute(this.ViewModel.Integration)));
                 __builder4.AddAttribute(40, "ChildContent", 
                 (RenderFragment)((__builder5) => {
                     __builder5.AddContent(41, this.ViewModel.ButtonText);

@@ -30,10 +30,10 @@ public class AddIntegration : ViewBase<AddIntegrationDialogViewModel>
             __builder3.AddAttribute(7, "ChildContent", (RenderFragment) (__builder4 =>
             {
               __builder4.OpenComponent<MudRadioGroup<IntegrationAddType>>(8);
-              __builder4.AddComponentParameter(9, "SelectedOption", (object) this.ViewModel.AddType);
+              __builder4.AddComponentParameter(9, "Value", (object) this.ViewModel.AddType);
               // Two-way binding by hand: choosing a radio writes the new value back to the view
               // model, which then decides which form is shown.
-              __builder4.AddComponentParameter(10, "SelectedOptionChanged", (object) EventCallback.Factory.Create<IntegrationAddType>((object) this, (Action<MelsaTra.Client.Integrations.Enums.IntegrationAddType>)(__value => this.ViewModel.AddType = __value)));
+              __builder4.AddComponentParameter(10, "ValueChanged", (object) EventCallback.Factory.Create<IntegrationAddType>((object) this, (Action<MelsaTra.Client.Integrations.Enums.IntegrationAddType>)(__value => this.ViewModel.AddType = __value)));
               __builder4.AddAttribute(11, "ChildContent", (RenderFragment) (__builder5 =>
               {
                 // One radio per enum value, labelled with the value's name, so a new enum member
@@ -41,7 +41,7 @@ public class AddIntegration : ViewBase<AddIntegrationDialogViewModel>
                 foreach (MelsaTra.Client.Integrations.Enums.IntegrationAddType type in EnumUtil.GetValues<MelsaTra.Client.Integrations.Enums.IntegrationAddType>())
                 {
                   __builder5.OpenComponent<MudRadio<IntegrationAddType>>(12);
-                  __builder5.AddComponentParameter(13, "Option", (object) type);
+                  __builder5.AddComponentParameter(13, "Value", (object) type);
                   __builder5.AddComponentParameter(14, "Color", (object) Color.Primary);
                   __builder5.AddAttribute(15, "ChildContent", (RenderFragment) (__builder6 => __builder6.AddContent(16, (object) type)));
                   __builder5.CloseComponent();

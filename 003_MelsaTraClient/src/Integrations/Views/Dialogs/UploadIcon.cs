@@ -1,9 +1,11 @@
 using System;
 using MelsaTra.Client.Core.MVVM.Abstraction;
+using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.ViewModels.Dialogs;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MelsaTra.Client.Components.Shared.Views;
 
 namespace MelsaTra.Client.Integrations.Views.Dialogs;
@@ -71,8 +73,8 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
             __builder3.AddAttribute(15, "ChildContent", 
             (RenderFragment)((__builder4) => {
                 __builder4.OpenComponent<MudButton>(16);
-                __builder4.AddComponentParameter(17, "Command", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.CancelCommand));
+                __builder4.AddComponentParameter(17, "OnClick", 
+                EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.CancelCommand.HandleExecute(null)));
                 __builder4.AddAttribute(18, "ChildContent", 
                 (RenderFragment)((__builder5) => {
                     __builder5.AddContent(19, this.ViewModel.Localizer[
@@ -90,8 +92,8 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
                 // the first finishes.
                 __builder4.AddComponentParameter(23, "Disabled", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.IsProcessing));
-                __builder4.AddComponentParameter(24, "Command", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.UploadFileCommand));
+                __builder4.AddComponentParameter(24, "OnClick", 
+                EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.UploadFileCommand.HandleExecute(null)));
                 __builder4.AddComponentParameter(25, "Variant", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Variant.Filled));
                 __builder4.AddComponentParameter(26, "Color", 

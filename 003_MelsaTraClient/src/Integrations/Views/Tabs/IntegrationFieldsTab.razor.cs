@@ -1,9 +1,11 @@
 using MelsaTra.Client.Core.MVVM.Abstraction;
+using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Client.Integrations.ViewModels.Tabs;
 using MelsaTra.Contracts.Models.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 
 namespace MelsaTra.Client.Integrations.Views.Tabs
@@ -21,13 +23,13 @@ namespace MelsaTra.Client.Integrations.Views.Tabs
             __builder.AddAttribute(2, "ChildContent", (RenderFragment) (__builder2 =>
             {
               __builder2.OpenComponent<MudToolBar>(3);
-              __builder2.AddComponentParameter(4, "DisableGutters", (object) true);
+              __builder2.AddComponentParameter(4, "Gutters", (object) false);
               __builder2.AddAttribute(5, "ChildContent", (RenderFragment) (__builder3 =>
               {
                 __builder3.OpenComponent<MudButton>(6);
                 // The button runs the view model command directly, so enabling and disabling
                 // follow the command's CanExecute state.
-                __builder3.AddComponentParameter(7, "Command", (object) this.ViewModel.ShowAddFieldDialogCommand);
+                __builder3.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowAddFieldDialogCommand.HandleExecute(null)));
                 __builder3.AddComponentParameter(8, "Variant", (object) Variant.Filled);
                 __builder3.AddComponentParameter(9, "Color", (object) Color.Success);
                 __builder3.AddComponentParameter(10, "StartIcon", (object) "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 13h-6v6h-2v-6H5v-2h6V5h2v6h6v2z\"/>");
@@ -79,10 +81,9 @@ namespace MelsaTra.Client.Integrations.Views.Tabs
                       __builder4.OpenComponent<MudIconButton>(32);
                       __builder4.AddComponentParameter(33, "Color", (object) Color.Primary);
                       __builder4.AddComponentParameter(34, "Icon", (object) "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3 17.25V21h3.75L17.81 9.94l-3.75-3.75L3 17.25zM20.71 7.04c.39-.39.39-1.02 0-1.41l-2.34-2.34c-.39-.39-1.02-.39-1.41 0l-1.83 1.83 3.75 3.75 1.83-1.83z\"/>");
-                      __builder4.AddComponentParameter(35, "Command", (object) this.ViewModel.ShowEditFieldDialogCommand);
                       // The field itself is the command parameter, so edit and delete act on that
                       // row's model object.
-                      __builder4.AddComponentParameter(36, "CommandParameter", (object) field);
+                      __builder4.AddComponentParameter(35, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowEditFieldDialogCommand.HandleExecute(field)));
                       __builder4.CloseComponent();
                       __builder4.AddMarkupContent(37, "\r\n                        ");
                       __builder4.OpenComponent<MudText>(38);
@@ -96,8 +97,7 @@ namespace MelsaTra.Client.Integrations.Views.Tabs
                       __builder4.OpenComponent<MudIconButton>(44);
                       __builder4.AddComponentParameter(45, "Icon", (object) "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M6 19c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7H6v12zM19 4h-3.5l-1-1h-5l-1 1H5v2h14V4z\"/>");
                       __builder4.AddComponentParameter(46, "Color", (object) Color.Error);
-                      __builder4.AddComponentParameter(47, "Command", (object) this.ViewModel.DeleteFieldCommand);
-                      __builder4.AddComponentParameter(48, "CommandParameter", (object) field);
+                      __builder4.AddComponentParameter(47, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.DeleteFieldCommand.HandleExecute(field)));
                       __builder4.CloseComponent();
                     }));
                     __builder3.CloseComponent();

@@ -6,7 +6,6 @@ using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.FileUpload.ViewModels.Steps;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Client.Integrations.MVVM.Abstraction;
 using MelsaTra.Contracts.Models.Integration;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;

@@ -3,7 +3,6 @@ using MelsaTra.Client.Core.Api;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Client.Integrations.MVVM.Abstraction;
 using MelsaTra.Client.Integrations.ViewModels.Components;
 using MelsaTra.Client.Settings.ViewModels.Components;
 using MelsaTra.Contracts.Enums;
@@ -15,7 +14,7 @@ using MudBlazor;
 
 // ReSharper disable UseCollectionExpression
 
-namespace MelsaTra.Client.Integrations.Views.Dialogs.AddIntegration;
+namespace MelsaTra.Client.Integrations.ViewModels.Dialogs;
 /// <summary>
 /// Represents a view model for adding an integration through a dialog interface, supporting property change notifications, command execution, selection management, and optional type filtering.
 /// </summary>
@@ -24,7 +23,7 @@ namespace MelsaTra.Client.Integrations.Views.Dialogs.AddIntegration;
 /// <param name="apiService">The service used for integration API operations.</param>
 /// <param name="options">The snapshot of integration form options.</param>
 /// <param name="modelFactory">The factory for creating model instances.</param>
-public sealed partial class AddIntegrationDialogViewModel : ViewModelBase, IAddIntegrationDialogViewModel
+public sealed partial class AddIntegrationDialogViewModel : ViewModelBase
 {
 	/// <summary>
 	/// A null value and an empty list are different states, so code reading Filters must handle
@@ -41,23 +40,6 @@ public sealed partial class AddIntegrationDialogViewModel : ViewModelBase, IAddI
 	/// Gets or sets a value indicating whether the dialog has completed loading its initial data.
 	/// </summary>
 	[ObservableProperty] private bool _dateLoaded;
-	/// <summary>
-	/// Represents the form used for creating or editing an integration within the dialog view model.
-	/// </summary>
-	[ObservableProperty] private IntegrationFormViewModel _integrationForm = null!;
-	/// <summary>
-	/// Represents the form used for importing an integration within the dialog view model.
-	/// </summary>
-	[ObservableProperty] private IntegrationImportFormViewModel _importForm = null!;
-	/// <summary>
-	/// Represents the observable property that holds the current instance of the IDialogInstance interface,
-	/// which provides dialog-specific operations and properties for the view model.
-	/// </summary>
-	[ObservableProperty] private IDialogInstance _dialogInstance = null!;
-	/// <summary>
-	/// Gets or sets the selected option type for adding an integration.
-	/// </summary>
-	[ObservableProperty] private AddIntegrationType? _addType;
 	/// <summary>
 	/// Provides localized string resources for UI elements and controls based on the current culture.
 	/// </summary>

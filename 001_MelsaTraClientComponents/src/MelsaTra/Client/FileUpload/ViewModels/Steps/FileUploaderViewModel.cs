@@ -6,8 +6,6 @@ using Microsoft.Extensions.Localization;
 using MelsaTra.Client.Components.Shared.Interfaces;
 
 using MelsaTra.Client.Core.MVVM.Abstraction;
-using MelsaTra.Client.Core.MVVM.View.Enums;
-using MelsaTra.Client.Core.MVVM.View.Messages;
 using System.Diagnostics.CodeAnalysis;
 
 namespace MelsaTra.Client.FileUpload.ViewModels.Steps

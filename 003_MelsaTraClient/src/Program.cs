@@ -1,0 +1,12 @@
+using MelsaTra.Client;
+using MelsaTra.Client.Extensions;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
+
+var builder = WebAssemblyHostBuilder.CreateDefault(args);
+builder.RootComponents.Add<App>("#app");
+builder.RootComponents.Add<HeadOutlet>("head::after");
+
+builder.Services.AddClientServices(builder.Configuration);
+
+await builder.Build().RunAsync();

@@ -1,0 +1,12 @@
+using MelsaTra.Client.Core.Api.Abstraction;
+using MelsaTra.Contracts.Models.Trigger;
+
+namespace MelsaTra.Client.Core.Api;
+
+public interface ITriggerApiService : IApiService<TriggerModel, Guid>
+{
+}
+
+public interface ITriggerTypeApiService : IApiService<TriggerTypeModel, Guid>
+{
+}

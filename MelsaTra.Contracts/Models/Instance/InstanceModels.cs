@@ -1,0 +1,15 @@
+using MelsaTra.Contracts.Models.Abstraction;
+
+namespace MelsaTra.Contracts.Models.Instance;
+
+public class InstanceListModel : IModel<Guid>
+{
+    public Guid Id { get; set; }
+
+    public string Name { get; set; } = string.Empty;
+}
+
+public class InstanceModel : InstanceListModel
+{
+    public Guid IntegrationId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Models.Integration;
+
+public class UploadIconModel
+{
+    public byte[] FileData { get; set; } = [];
+}

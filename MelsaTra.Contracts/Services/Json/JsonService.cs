@@ -1,0 +1,16 @@
+using System.Text.Json;
+
+namespace MelsaTra.Contracts.Services.Json;
+
+public interface IJsonService
+{
+    string Serialize<T>(T value);
+}
+
+/// <summary>
+/// Default System.Text.Json settings, the ones a file import reads back.
+/// </summary>
+public class JsonService : IJsonService
+{
+    public string Serialize<T>(T value) => JsonSerializer.Serialize(value);
+}
