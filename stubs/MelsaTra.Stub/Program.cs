@@ -24,6 +24,7 @@ app.Use(async (context, next) =>
 var data = new StubData();
 app.MapSignIn();
 app.MapIntegrations(data);
+app.MapResources(data);
 
 app.MapFallbackToFile("index.html");
 app.Run();
