@@ -114,7 +114,7 @@ namespace MelsaTra.Client.Services.Api.Services
 				HttpResponseMessage response = await _httpClient.PutAsync(url, content: null);
 				response.EnsureSuccessStatusCode();
 
-				_snackbar.Add(_localizer.GetString(UpdateSuccessMessage), Severity.Success);
+				_snackbar.Add(_localizer.GetString(UpdateSuccessMessage, publishId), Severity.Success);
 
 				_changed.InvokeModelsChanged();
 
