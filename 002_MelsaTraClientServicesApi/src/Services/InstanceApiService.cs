@@ -25,8 +25,8 @@ public class InstanceApiService :
 
     public override string GetModelName(InstanceModel model)
     {
-        // Casts down to InstanceListModel; an InstanceModel that is not that subtype throws
-        // InvalidCastException here.
+        // Name is declared on InstanceListModel, which every InstanceModel is, so the cast always
+        // holds.
         return ((InstanceListModel)model).Name;
     }
 

@@ -58,8 +58,8 @@ public class IntegrationApiService :
 
     public override string GetModelName(IntegrationModel model)
     {
-        // Casts to IntegrationListModel; passing a plain IntegrationModel that is not that subtype
-        // throws InvalidCastException.
+        // Name is declared on IntegrationListModel, which every IntegrationModel is, so the cast
+        // always holds.
         return ((IntegrationListModel)model).Name;
     }
 

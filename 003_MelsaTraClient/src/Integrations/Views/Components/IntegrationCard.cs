@@ -43,8 +43,8 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
                 __builder4.OpenComponent<Avatar>(9);
                 __builder4.AddComponentParameter(10, "IconUrl", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.IconUrl));
-                // Integration is cast to IntegrationListModel to read Name; if the view model ever
-                // holds another type, this cast throws at render time.
+                // Integration is read as IntegrationListModel, where Name is declared; every
+                // IntegrationModel is one, so the cast always holds.
                 __builder4.AddComponentParameter(11, "Name", 
                 global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(((IntegrationListModel)this.ViewModel.Integration).Name));
                 // Color is read without the cast, so it comes from whatever type the Integration
