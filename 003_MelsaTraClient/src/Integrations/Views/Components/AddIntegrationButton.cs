@@ -29,8 +29,7 @@ public class AddIntegrationButton : ViewBase<IntegrationButtonViewModel>
     global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Color.Primary));
     __builder.AddComponentParameter(5, "Variant", 
     global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Variant.Filled));
-    // Clicking goes through the command, so the button also follows the command's CanExecute
-    // state.
+    // Clicking goes through the command, which does nothing while it cannot execute.
     __builder.AddComponentParameter(6, "OnClick", 
     EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowCreateIntegrationDialogCommand.HandleExecute(null)));
     __builder.AddAttribute(7, "ChildContent", 

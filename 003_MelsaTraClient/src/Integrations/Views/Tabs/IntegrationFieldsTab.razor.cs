@@ -27,8 +27,8 @@ namespace MelsaTra.Client.Integrations.Views.Tabs
               __builder2.AddAttribute(5, "ChildContent", (RenderFragment) (__builder3 =>
               {
                 __builder3.OpenComponent<MudButton>(6);
-                // The button runs the view model command directly, so enabling and disabling
-                // follow the command's CanExecute state.
+                // The button runs the view model command, which does nothing while it cannot
+                // execute.
                 __builder3.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowAddFieldDialogCommand.HandleExecute(null)));
                 __builder3.AddComponentParameter(8, "Variant", (object) Variant.Filled);
                 __builder3.AddComponentParameter(9, "Color", (object) Color.Success);
