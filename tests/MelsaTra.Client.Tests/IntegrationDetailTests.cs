@@ -197,7 +197,7 @@ public class IntegrationDetailTests : ClientTest
 
         cut.WaitForAssertion(() => Assert.Equal((false, "Invoices"), shown()));
         Assert.Equal([$"{CrmUri}/workflows?searchString=", $"{CrmUri}/workflows?searchString=inv"],
-            Server.Requests.Select(r => r.Uri).Where(u => u.StartsWith(CrmUri)));
+            Server.Requests.Select(r => r.Uri));
         Assert.Contains("Invoices", cut.Markup);
     }
 }

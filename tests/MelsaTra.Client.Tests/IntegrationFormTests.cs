@@ -44,6 +44,7 @@ public class IntegrationFormTests : ClientTest
     [Theory]
     [InlineData("{\"Integration\":{\"Name\":\"Crm\"},\"Workflows\":[{\"Name\":\"Sync\"}]}", null)]
     [InlineData("not json", "File is not in the correct format")]
+    [InlineData("{\"Name\":\"Crm\"}", "File is not in the correct format")]
     [InlineData(null, "No File Selected")]
     public void ImportFormImportsAnExportAndRefusesAnythingElse(string? file, string? refusal)
     {

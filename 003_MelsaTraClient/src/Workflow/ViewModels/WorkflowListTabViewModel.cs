@@ -12,8 +12,6 @@ namespace MelsaTra.Client.Workflow.ViewModels;
 /// </summary>
 public sealed class WorkflowListTabViewModel : ActionListViewModel
 {
-    private const string WorkflowsFilter = "Workflows";
-
     private readonly IIntegrationApiService _integrationApiService;
 
     /// <summary>
@@ -27,8 +25,8 @@ public sealed class WorkflowListTabViewModel : ActionListViewModel
         [NotNull] IStringLocalizer<WorkflowListTabViewModel> localizer) : base(localizer)
     {
         _integrationApiService = integrationApiService ?? throw new ArgumentNullException(nameof(integrationApiService));
-        Filters = [WorkflowsFilter];
-        SelectedFilter = WorkflowsFilter;
+        // One filter, so that the list shows its search box.
+        Filters = ["Workflows"];
     }
 
     public Guid IntegrationId { get; set; }
