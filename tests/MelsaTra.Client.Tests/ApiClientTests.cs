@@ -1,7 +1,8 @@
 using MelsaTra.Client.Core.Api;
 using MelsaTra.Client.Core.Models;
 using MelsaTra.Contracts.Enums;
-using static MelsaTra.Client.Tests.ApiClientTestHost;
+using MudBlazor;
+using Microsoft.AspNetCore.Components;
 
 namespace MelsaTra.Client.Tests;
 
@@ -9,7 +10,7 @@ namespace MelsaTra.Client.Tests;
 /// The API services as AddApiServices joins them: the calls that build their own address, a paged
 /// list and the way to sign-in when no token can be had.
 /// </summary>
-public class ApiClientTests
+public class ApiClientTests : ClientTest
 {
     private static readonly Guid Id = Guid.Parse("0f8fad5b-d9cb-469f-a165-70867728950e");
 
@@ -18,13 +19,13 @@ public class ApiClientTests
     [Fact]
     public async Task DuplicatePostsTheIntegrationAndReadsTheNewId()
     {
-        using var host = new ApiClientTestHost($$"""{"id":"{{OtherId}}"}""");
+        Server.Answer = _ => new { id = OtherId };
 
-        var result = await host.Get<IWorkflowApiService>().Duplicate(Id, Id);
+        var result = await Get<IWorkflowApiService>().Duplicate(Id, Id);
 
         Assert.Equal(OtherId, result.Data);
-        Assert.Equal(new Request("POST", $"/api/v1/workflows/{Id}/duplicate", $$"""{"id":"{{Id}}"}""", "Bearer token"),
-            Assert.Single(host.Server.Requests));
+        Assert.Equal(("POST", $"/api/v1/workflows/{Id}/duplicate", $$"""{"id":"{{Id}}"}""", "Bearer token"),
+            Assert.Single(Server.Requests));
     }
 
     [Theory]
@@ -34,49 +35,48 @@ public class ApiClientTests
     [InlineData("send", ActionGroup.Actions, "?searchstring=send&group=0")]
     public async Task DiagramActionsAskForTheSearchAndGroupGiven(string? search, ActionGroup? group, string query)
     {
-        using var host = new ApiClientTestHost("[]");
+        Server.Answer = _ => Array.Empty<object>();
 
-        var result = await host.Get<IWorkflowDiagramApiService>().GetActionsByIntegrationId(Id, search!, group);
+        var result = await Get<IWorkflowDiagramApiService>().GetActionsByIntegrationId(Id, search!, group);
 
         Assert.True(result.Succeeded);
-        Assert.Equal($"/api/v1/diagram/actions/{Id}{query}", Assert.Single(host.Server.Requests).Url);
+        Assert.Equal($"/api/v1/diagram/actions/{Id}{query}", Assert.Single(Server.Requests).Uri);
     }
 
     [Fact]
     public async Task ExternalIdCheckEscapesTheIdAndReadsPlainText()
     {
-        using var host = new ApiClientTestHost("true");
+        Server.Answer = _ => true;
 
-        var result = await host.Get<IUserApiService>().ExternalIdExists("a+b c");
+        var result = await Get<IUserApiService>().ExternalIdExists("a+b c");
 
         Assert.True(result.Data);
-        Assert.Equal("/api/v1/Users/validation/externalIdexists?id=a%2Bb%20c", Assert.Single(host.Server.Requests).Url);
+        Assert.Equal("/api/v1/Users/validation/externalIdexists?id=a%2Bb%20c", Assert.Single(Server.Requests).Uri);
     }
 
     [Fact]
     public async Task PublishImportAndCurrentArePutsWithoutBody()
     {
-        using var host = new ApiClientTestHost("");
-        var publishes = host.Get<IPublishApiService>();
+        var publishes = Get<IPublishApiService>();
 
         Assert.True((await publishes.Import(Id)).Succeeded);
         Assert.True((await publishes.SetCurrent(Id)).Succeeded);
 
-        Assert.Equal(new[]
-        {
-            new Request("PUT", $"/api/v1/publishes/{Id}/Import", "", "Bearer token"),
-            new Request("PUT", $"/api/v1/publishes/{Id}/current", "", "Bearer token")
-        }, host.Server.Requests);
+        Assert.Equal(
+        [
+            ("PUT", $"/api/v1/publishes/{Id}/Import", "", "Bearer token"),
+            ("PUT", $"/api/v1/publishes/{Id}/current", "", "Bearer token")
+        ], Server.Requests);
     }
 
     [Fact]
     public async Task PagedListAsksForThePageAndReadsItsItemsAndTotal()
     {
-        using var host = new ApiClientTestHost("""{"items":[{"name":"Ada"}],"totalItems":11}""");
+        Server.Answer = _ => new { items = new[] { new { name = "Ada" } }, totalItems = 11 };
 
-        var result = await host.Get<IUserApiService>().GetList(new TableData { Page = 2, PageSize = 5 });
+        var result = await Get<IUserApiService>().GetList(new TableData { Page = 2, PageSize = 5 });
 
-        Assert.Equal("/api/v1/Users?Page=2&PageSize=5", Assert.Single(host.Server.Requests).Url);
+        Assert.Equal("/api/v1/Users?Page=2&PageSize=5", Assert.Single(Server.Requests).Uri);
         Assert.Equal(11, result.Data.TotalItems);
         Assert.Equal("Ada", Assert.Single(result.Data.Items!).Name);
     }
@@ -84,13 +84,13 @@ public class ApiClientTests
     [Fact]
     public async Task WithoutATokenTheCallFailsAndGoesToSignInWithoutANotice()
     {
-        using var host = new ApiClientTestHost(signedIn: false);
+        Tokens.SignedIn = false;
 
-        var result = await host.Get<IWorkflowApiService>().GetById(Id);
+        var result = await Get<IWorkflowApiService>().GetById(Id);
 
         Assert.False(result.Succeeded);
-        Assert.Equal("http://localhost/authentication/login", host.Navigation.Uri);
-        Assert.Empty(host.Snackbar.ShownSnackbars);
-        Assert.Empty(host.Server.Requests);
+        Assert.Equal("http://localhost/authentication/login", Get<NavigationManager>().Uri);
+        Assert.Empty(Notices);
+        Assert.Empty(Server.Requests);
     }
 }

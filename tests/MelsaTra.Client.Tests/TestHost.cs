@@ -30,11 +30,13 @@ public abstract class ClientTest : BunitContext, IAsyncLifetime
             ["Oidc:ClientId"] = "client",
             ["BlobStorage:IconsUrl"] = "http://blob.test/icons"
         }).Build());
-        Services.AddSingleton<IAccessTokenProvider, TokenStandIn>();
+        Services.AddSingleton<IAccessTokenProvider>(Tokens);
         Services.ConfigureAll<HttpClientFactoryOptions>(o => o.HttpMessageHandlerBuilderActions.Add(b => b.PrimaryHandler = Server));
     }
 
     protected FakeServer Server { get; } = new();
+
+    protected TokenStandIn Tokens { get; } = new();
 
     // MudBlazor's services dispose only asynchronously, which xunit 2 offers through IAsyncLifetime.
     Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
@@ -94,14 +96,20 @@ public sealed class FakeServer : HttpMessageHandler
     }
 }
 
+/// <summary>
+/// Signed in, it gives a token; signed out, it asks for the sign-in page as the browser's provider
+/// does.
+/// </summary>
 public sealed class TokenStandIn : IAccessTokenProvider
 {
-    private static readonly AccessTokenResult Token = new(AccessTokenResultStatus.Success,
-        new AccessToken { Value = "token", Expires = DateTimeOffset.Now.AddHours(1) }, null, null);
+    public bool SignedIn { get; set; } = true;
 
-    public ValueTask<AccessTokenResult> RequestAccessToken() => ValueTask.FromResult(Token);
+    public ValueTask<AccessTokenResult> RequestAccessToken() => RequestAccessToken(new AccessTokenRequestOptions());
 
-    public ValueTask<AccessTokenResult> RequestAccessToken(AccessTokenRequestOptions options) => ValueTask.FromResult(Token);
+    public ValueTask<AccessTokenResult> RequestAccessToken(AccessTokenRequestOptions options) => ValueTask.FromResult(SignedIn
+        ? new AccessTokenResult(AccessTokenResultStatus.Success, new AccessToken { Value = "token", Expires = DateTimeOffset.Now.AddHours(1) }, null, null)
+        : new AccessTokenResult(AccessTokenResultStatus.RequiresRedirect, null!, "authentication/login",
+            new InteractiveRequestOptions { Interaction = InteractionType.GetToken, ReturnUrl = "http://localhost/" }));
 }
 
 /// <summary>
