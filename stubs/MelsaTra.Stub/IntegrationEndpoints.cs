@@ -11,14 +11,16 @@ public static class IntegrationEndpoints
 {
     public static void MapIntegrations(this WebApplication app, StubData data)
     {
+        // The list is searched in name and description, and filtered by the status's number.
         var integrations = app.MapStore("api/v1/Integrations", data.Integrations, (items, query) =>
         {
-            items = items.Select(integration => WithStatus(integration, data));
-            if (int.TryParse(query["StatusId"], out var status))
-            {
-                items = items.Where(integration => (int)integration.Status == status);
-            }
-            return Filter(items, new QueryCollection(query.Where(pair => pair.Key != "StatusId").ToDictionary()));
+            var search = query["SearchString"].ToString();
+            items = items.Select(integration => WithStatus(integration, data))
+                .Where(integration => integration.Name.Contains(search, StringComparison.OrdinalIgnoreCase)
+                    || integration.Description.Contains(search, StringComparison.OrdinalIgnoreCase));
+            return int.TryParse(query["StatusId"], out var status)
+                ? items.Where(integration => (int)integration.Status == status)
+                : items;
         });
         integrations.AddEndpointFilter(async (context, next) =>
         {
