@@ -1,7 +1,6 @@
 using MelsaTra.Client.Core.Api;
 using MelsaTra.Client.Core.Models;
 using MelsaTra.Contracts.Enums;
-using MudBlazor;
 using Microsoft.AspNetCore.Components;
 
 namespace MelsaTra.Client.Tests;
