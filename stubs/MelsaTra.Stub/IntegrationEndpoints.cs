@@ -11,13 +11,14 @@ public static class IntegrationEndpoints
 {
     public static void MapIntegrations(this WebApplication app, StubData data)
     {
-        // The list is searched in name and description, and filtered by the status's number.
+        // The list is searched in name and description (a missing one as empty), and filtered by
+        // the status's number.
         var integrations = app.MapStore("api/v1/Integrations", data.Integrations, (items, query) =>
         {
             var search = query["SearchString"].ToString();
             items = items.Select(integration => WithStatus(integration, data))
-                .Where(integration => integration.Name.Contains(search, StringComparison.OrdinalIgnoreCase)
-                    || integration.Description.Contains(search, StringComparison.OrdinalIgnoreCase));
+                .Where(integration => (integration.Name ?? string.Empty).Contains(search, StringComparison.OrdinalIgnoreCase)
+                    || (integration.Description ?? string.Empty).Contains(search, StringComparison.OrdinalIgnoreCase));
             return int.TryParse(query["StatusId"], out var status)
                 ? items.Where(integration => (int)integration.Status == status)
                 : items;

@@ -1,7 +1,9 @@
+using System.Text.Json;
 using Bunit;
 using MelsaTra.Client.Components.Form.Views.Controls;
 using MelsaTra.Client.Integrations.Views.Components;
 using MelsaTra.Client.Integrations.Views.Dialogs;
+using MelsaTra.Contracts.Models.Form;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 
@@ -29,6 +31,21 @@ public class ControlTests : ClientTest
         cut.Find("input").Change(written == "True");
 
         Assert.Equal(written, changed);
+    }
+
+    [Fact]
+    public void FieldListSendsBackTheFieldEditedInItsTable()
+    {
+        string? changed = null;
+        var fields = JsonSerializer.Serialize(new List<FieldModel> { new() { Label = "Nested", Type = typeof(TextControl).FullName } });
+        var cut = RenderWithProviders(Component<FieldListControl>(("Value", fields),
+            ("ValueChanged", EventCallback.Factory.Create<string>(this, value => changed = value))));
+
+        cut.FindAll("button.mud-icon-button")[0].Click();
+        cut.WaitForElement(".mud-dialog input").Input("Renamed");
+        cut.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Add").Click();
+
+        cut.WaitForAssertion(() => Assert.Equal(["Renamed"], JsonSerializer.Deserialize<List<FieldModel>>(changed!)!.Select(f => f.Label)));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using Bunit;
+using MelsaTra.Client.Core.Api.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
 using MelsaTra.Client.Integrations.ViewModels.Components;
 using MelsaTra.Client.Integrations.Views.Pages;
@@ -27,6 +28,21 @@ public class IntegrationListTests : ClientTest
         Assert.False(list.IsLoading);
         Assert.True(list.HasNoData);
         Assert.Equal(("GET", "/api/v1/Integrations"), Server.Requests.Select(r => (r.Method, r.Uri)).Single());
+    }
+
+    [Fact]
+    public async Task LeftListPageNoLongerReloadsWhenTheIntegrationsChange()
+    {
+        Server.Answer = _ => Array.Empty<IntegrationModel>();
+        var page = Render<IntegrationList>();
+        var list = page.Instance.ViewModel.ListViewModel;
+        page.WaitForAssertion(() => Assert.False(list.IsLoading));
+
+        await DisposeComponentsAsync();
+        Get<IModelEvents<IntegrationModel>>().InvokeModelsChanged();
+
+        Assert.False(list.IsLoading);
+        Assert.Single(Server.Requests);
     }
 
     [Theory]

@@ -25,8 +25,8 @@ public class FieldListControl : BaseControl
         __builder.AddComponentParameter(3, "HelperText", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Description));
         __builder.AddComponentParameter(4, "Label", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Label));
         __builder.AddComponentParameter(5, "Fields", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>(Fields));
-        // The table reports edits through this callback, and UpdateValue reads this.Fields rather
-        // than the list passed in, so it relies on the table editing that same list.
+        // The table reports edits through this callback; an edit hands a new list, which UpdateValue
+        // keeps before serializing it.
         __builder.AddComponentParameter(6, "FieldsChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>(this, UpdateValue)));
         __builder.CloseComponent();
     }
@@ -48,8 +48,9 @@ public class FieldListControl : BaseControl
         }
     }
 
-    private async Task UpdateValue()
+    private async Task UpdateValue(List<FieldModel>? fields = null)
     {
+        this.Fields = fields ?? this.Fields;
         // Value is rewritten before the callback so the parent and this control hold the same JSON
         // text.
         this.Value = JsonSerializer.Serialize<List<FieldModel>>(this.Fields);

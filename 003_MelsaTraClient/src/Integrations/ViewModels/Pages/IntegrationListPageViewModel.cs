@@ -68,5 +68,7 @@ public sealed partial class IntegrationListPageViewModel : ViewModelBase
         // Assumes OnInitialized has already run; a header that was never created would make this
         // throw.
         HeaderViewModel.PropertyChanged -= HeaderViewModel_PropertyChanged;
+        // The list view model was made here, so its ModelsChanged subscription ends with the page.
+        (ListViewModel as IDisposable)?.Dispose();
     }
 }

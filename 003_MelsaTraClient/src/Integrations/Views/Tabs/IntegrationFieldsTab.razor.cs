@@ -1,3 +1,4 @@
+using MelsaTra.Client.Components.Shared.Views;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.Interfaces;
@@ -47,11 +48,9 @@ namespace MelsaTra.Client.Integrations.Views.Tabs
                 // field list is only enumerated once data is loaded and not empty.
                 if (this.ViewModel.IsLoading)
                 {
-                  // Rendered as an element, not a component, so this emits a plain tag with an
-                  // ItemCount attribute rather than a component instance.
-                  __builder3.OpenElement(18, "ItemSkeletonList");
-                  __builder3.AddAttribute(19, "ItemCount", "5");
-                  __builder3.CloseElement();
+                  __builder3.OpenComponent<ItemSkeletonList>(18);
+                  __builder3.AddComponentParameter(19, "ItemCount", (object) 5);
+                  __builder3.CloseComponent();
                 }
                 else if (this.ViewModel.HasNoData)
                 {
