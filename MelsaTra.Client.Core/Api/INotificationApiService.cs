@@ -1,7 +1,6 @@
 using MelsaTra.Client.Core.Api.Abstraction;
 using MelsaTra.Client.Core.Models;
 using MelsaTra.Contracts.Models.Notification;
-using MelsaTra.Contracts.Models.Users;
 using MelsaTra.Contracts.Services.Wrapper;
 using MudBlazor;
 
@@ -12,11 +11,4 @@ public interface INotificationApiService : IApiService<NotificationModel, long>
     Task<IResult<TableData<NotificationModel>>> GetList(TableData state);
 
     Task<IResult<NotificationSummaryModel>> GetSummary();
-}
-
-public interface INotificationSubscriptionApiService : IApiService<NotificationSubscriptionModel, long>
-{
-    Task<IResult<TableData<NotificationSubscriptionModel>>> GetList(TableData state);
-
-    Task UpdateList(IEnumerable<NotificationSubscriptionModel> subscriptions);
 }

@@ -6,7 +6,3 @@ namespace MelsaTra.Client.Core.Api;
 public interface ITriggerApiService : IApiService<TriggerModel, Guid>
 {
 }
-
-public interface ITriggerTypeApiService : IApiService<TriggerTypeModel, Guid>
-{
-}

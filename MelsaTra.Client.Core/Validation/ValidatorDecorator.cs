@@ -2,14 +2,6 @@ using FluentValidation;
 
 namespace MelsaTra.Client.Core.Validation;
 
-/// <summary>
-/// A FluentValidation validator in the shape MudForm's Validation takes.
-/// </summary>
-public interface IValidatorDecorator
-{
-    Func<object, string, Task<IEnumerable<string>>> ValidateValue { get; }
-}
-
 public class ValidatorDecorator<TModel>(IValidator<TModel> validator) : IValidatorDecorator
 {
     /// <summary>

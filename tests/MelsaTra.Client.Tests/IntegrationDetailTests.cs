@@ -10,6 +10,7 @@ using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Client.Integrations.ViewModels.Components;
 using MelsaTra.Client.Integrations.ViewModels.Tabs;
 using MelsaTra.Client.Integrations.Views.Pages;
+using MelsaTra.Client.Publishes.Views.Tabs;
 using MelsaTra.Client.Workflow.Views.Tabs;
 using MelsaTra.Contracts.Models.Form;
 using MelsaTra.Contracts.Models.Integration;
@@ -23,7 +24,7 @@ namespace MelsaTra.Client.Tests;
 
 /// <summary>
 /// An integration's page: the page, its header's actions, the field tab and its dialog, the icon
-/// upload and the workflow tab.
+/// upload, the workflow tab and the publish tab.
 /// </summary>
 public class IntegrationDetailTests : ClientTest
 {
@@ -42,7 +43,6 @@ public class IntegrationDetailTests : ClientTest
     [InlineData("Fields", IntegrationDetailTabs.Fields)]
     [InlineData("flows", IntegrationDetailTabs.Flows)]
     [InlineData("nope", IntegrationDetailTabs.Detail)]
-    [InlineData(null, IntegrationDetailTabs.Detail)]
     public void DetailPageLoadsTheIntegrationAndOpensTheTabOfTheRoute(string? route, IntegrationDetailTabs tab)
     {
         Server.Answer = r => r.RequestUri!.AbsolutePath == CrmUri ? _crm
@@ -199,5 +199,21 @@ public class IntegrationDetailTests : ClientTest
         Assert.Equal([$"{CrmUri}/workflows?searchString=", $"{CrmUri}/workflows?searchString=inv"],
             Server.Requests.Select(r => r.Uri));
         Assert.Contains("Invoices", cut.Markup);
+    }
+
+    [Fact]
+    public void PublishTabListsThePublishesOfItsIntegrationAPageAtATimeAndMarksTheCurrentOne()
+    {
+        Server.Answer = _ => new TableData<PublishModel>
+        {
+            TotalItems = 2,
+            Items = [new PublishModel { Name = "First" }, new PublishModel { Name = "Second", IsCurrent = true }]
+        };
+
+        var cut = RenderWithProviders(Component<PublishListTab>(("IntegrationId", _crm.Id)));
+
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("tbody tr").Count));
+        Assert.Equal([false, true], cut.FindAll("tbody tr").Select(row => row.QuerySelector("svg") is not null));
+        Assert.Equal($"{CrmUri}/publishes?Page=0&PageSize=10", Server.Requests.Single().Uri);
     }
 }

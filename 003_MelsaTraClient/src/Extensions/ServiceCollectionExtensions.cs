@@ -4,6 +4,7 @@ using MelsaTra.Client.Integrations.ViewModels.Components;
 using MelsaTra.Client.Integrations.ViewModels.Dialogs;
 using MelsaTra.Client.Integrations.ViewModels.Pages;
 using MelsaTra.Client.Integrations.ViewModels.Tabs;
+using MelsaTra.Client.Publishes.ViewModels;
 using MelsaTra.Client.Services.Api.Extensions;
 using MelsaTra.Client.Services.Options;
 using MelsaTra.Client.Workflow.ViewModels;
@@ -58,6 +59,7 @@ public static class ServiceCollectionExtensions
         services.AddTransient<IntegrationFieldTabViewModel>();
         services.AddTransient<UpsertFieldViewModel>();
         services.AddTransient<WorkflowListTabViewModel>();
+        services.AddTransient<PublishListTabViewModel>();
 
         return services;
     }

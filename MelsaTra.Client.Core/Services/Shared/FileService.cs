@@ -2,11 +2,6 @@ using Microsoft.JSInterop;
 
 namespace MelsaTra.Client.Core.Services.Shared;
 
-public interface IFileService
-{
-    Task SaveFile(string fileName, byte[] bytes);
-}
-
 /// <summary>
 /// Hands the bytes to the page's saveFile function, which makes the browser download them.
 /// </summary>

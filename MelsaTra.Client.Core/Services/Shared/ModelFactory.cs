@@ -2,12 +2,6 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace MelsaTra.Client.Core.Services.Shared;
 
-public interface IModelFactory
-{
-    TInterface Create<TInterface, TImplementation>()
-        where TImplementation : TInterface;
-}
-
 /// <summary>
 /// Builds the implementation with its dependencies taken from the container.
 /// </summary>

@@ -2,11 +2,6 @@ using Microsoft.AspNetCore.Components;
 
 namespace MelsaTra.Client.Core.Services.Shared;
 
-public interface INavigationManager
-{
-    void NavigateTo(string uri, bool forceLoad = false);
-}
-
 public class NavigationService(NavigationManager navigationManager) : INavigationManager
 {
     public void NavigateTo(string uri, bool forceLoad = false) => navigationManager.NavigateTo(uri, forceLoad);

@@ -3,12 +3,6 @@ using MelsaTra.Client.Core.Validation;
 
 namespace MelsaTra.Client.Core.Services.Shared;
 
-public interface IValidatorFactory
-{
-    IValidatorDecorator GetValidator<TValidator, TModel>()
-        where TValidator : IValidator<TModel>, new();
-}
-
 public class ValidatorFactory : IValidatorFactory
 {
     public IValidatorDecorator GetValidator<TValidator, TModel>()

@@ -13,8 +13,3 @@ public class FileUploadSelectModel : IModel<long>
 
     public List<FileUploadHeaderModel> Headers { get; set; } = new();
 }
-
-public class FileUploadHeaderModel
-{
-    public string Name { get; set; } = string.Empty;
-}

@@ -8,8 +8,3 @@ public class InstanceListModel : IModel<Guid>
 
     public string Name { get; set; } = string.Empty;
 }
-
-public class InstanceModel : InstanceListModel
-{
-    public Guid IntegrationId { get; set; }
-}

@@ -15,10 +15,3 @@ public class PublishModel : IModel<Guid>
 
     public bool IsCurrent { get; set; }
 }
-
-public class CreatePublishModel
-{
-    public Guid IntegrationId { get; set; }
-
-    public string Name { get; set; } = string.Empty;
-}

@@ -10,10 +10,3 @@ public class NotificationModel : IModel<long>
 
     public bool IsRead { get; set; }
 }
-
-public class NotificationSummaryModel
-{
-    public int Total { get; set; }
-
-    public int Unread { get; set; }
-}

@@ -15,24 +15,3 @@ public class SessionModel : IModel<Guid>
 
     public string Dictionary { get; set; } = "{}";
 }
-
-public class SessionListModel : IModel<Guid>
-{
-    public Guid Id { get; set; }
-
-    public Guid WorkflowId { get; set; }
-
-    public string Status { get; set; } = string.Empty;
-}
-
-public class TimelineActionModel
-{
-    public string Name { get; set; } = string.Empty;
-
-    public DateTime Time { get; set; }
-}
-
-public class RetrySessionModel
-{
-    public bool FromStart { get; set; }
-}

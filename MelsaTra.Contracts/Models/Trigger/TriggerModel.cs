@@ -13,10 +13,3 @@ public class TriggerModel : IModel<Guid>
 
     public string Name { get; set; } = string.Empty;
 }
-
-public class TriggerTypeModel : IModel<Guid>
-{
-    public Guid Id { get; set; }
-
-    public string Name { get; set; } = string.Empty;
-}

@@ -12,19 +12,3 @@ public class UserModel : IModel<Guid>
 
     public string ExternalId { get; set; } = string.Empty;
 }
-
-public class InviteUserModel
-{
-    public string Email { get; set; } = string.Empty;
-}
-
-public class NotificationSubscriptionModel : IModel<long>
-{
-    public long Id { get; set; }
-
-    public Guid UserId { get; set; }
-
-    public string Name { get; set; } = string.Empty;
-
-    public bool Enabled { get; set; }
-}

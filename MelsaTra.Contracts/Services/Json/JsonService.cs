@@ -2,11 +2,6 @@ using System.Text.Json;
 
 namespace MelsaTra.Contracts.Services.Json;
 
-public interface IJsonService
-{
-    string Serialize<T>(T value);
-}
-
 /// <summary>
 /// Default System.Text.Json settings, the ones a file import reads back.
 /// </summary>

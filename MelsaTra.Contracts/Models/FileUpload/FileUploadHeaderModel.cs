@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Models.FileUpload;
+
+public class FileUploadHeaderModel
+{
+    public string Name { get; set; } = string.Empty;
+}

@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Models.Instance;
+
+public class InstanceModel : InstanceListModel
+{
+    public Guid IntegrationId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Models.Session;
+
+public class RetrySessionModel
+{
+    public bool FromStart { get; set; }
+}

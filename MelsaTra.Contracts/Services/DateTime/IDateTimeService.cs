@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Services.DateTime;
+
+public interface IDateTimeService
+{
+    System.DateTime GetUtcNow();
+}

@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Services.Json;
+
+public interface IJsonService
+{
+    string Serialize<T>(T value);
+}

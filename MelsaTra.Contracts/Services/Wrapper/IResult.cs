@@ -1,0 +1,8 @@
+namespace MelsaTra.Contracts.Services.Wrapper;
+
+public interface IResult
+{
+    bool Succeeded { get; }
+
+    string? Message { get; }
+}

@@ -1,0 +1,6 @@
+namespace MelsaTra.Contracts.Services.Wrapper;
+
+public interface IResult<out T> : IResult
+{
+    T Data { get; }
+}
