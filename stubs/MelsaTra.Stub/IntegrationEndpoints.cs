@@ -1,5 +1,6 @@
 using MelsaTra.Contracts.Enums;
 using MelsaTra.Contracts.Models.Integration;
+using MelsaTra.Contracts.Models.Models;
 using static MelsaTra.Stub.StoreEndpoints;
 
 namespace MelsaTra.Stub;
@@ -103,11 +104,7 @@ public static class IntegrationEndpoints
             {
                 data.Workflows.Remove(workflow.Id);
             }
-            foreach (var workflow in restored.Workflows)
-            {
-                workflow.IntegrationId = publish.IntegrationId;
-                data.Workflows.Add(workflow);
-            }
+            AddWorkflows(restored.Workflows, publish.IntegrationId, data);
             return Results.Ok();
         });
     }
@@ -115,12 +112,20 @@ public static class IntegrationEndpoints
     private static Guid Import(IntegrationExportModel export, StubData data)
     {
         var id = data.Integrations.Add(export.Integration);
-        foreach (var workflow in export.Workflows)
+        AddWorkflows(export.Workflows, id, data);
+        return id;
+    }
+
+    /// <summary>
+    /// Stores the workflows as new records of the integration.
+    /// </summary>
+    private static void AddWorkflows(IEnumerable<WorkflowModel> workflows, Guid integrationId, StubData data)
+    {
+        foreach (var workflow in workflows)
         {
-            workflow.IntegrationId = id;
+            workflow.IntegrationId = integrationId;
             data.Workflows.Add(workflow);
         }
-        return id;
     }
 
     /// <summary>

@@ -42,10 +42,15 @@ public static class StoreEndpoints
     private static long _lastLongId;
 
     public static Store<TModel, Guid> GuidStore<TModel>() where TModel : class, IModel<Guid>
-        => new(Guid.NewGuid, (model, id) => typeof(TModel).GetProperty("Id")!.SetValue(model, id));
+        => new(Guid.NewGuid, SetId);
 
     public static Store<TModel, long> LongStore<TModel>() where TModel : class, IModel<long>
-        => new(() => Interlocked.Increment(ref _lastLongId), (model, id) => typeof(TModel).GetProperty("Id")!.SetValue(model, id));
+        => new(() => Interlocked.Increment(ref _lastLongId), SetId);
+
+    /// <summary>
+    /// IModel declares Id read-only, so the store writes it through the model's own property.
+    /// </summary>
+    private static void SetId<TModel, TId>(TModel model, TId id) => typeof(TModel).GetProperty("Id")!.SetValue(model, id);
 
     /// <summary>
     /// The create, get, update, delete and list routes under one route; created is told of each new
