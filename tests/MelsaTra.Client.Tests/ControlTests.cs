@@ -68,6 +68,6 @@ public class ControlTests : ClientTest
         Click(cut, "Save");
 
         cut.WaitForAssertion(() => Assert.EndsWith($"/Integrations/{id}", Get<NavigationManager>().Uri));
-        Assert.Empty(cut.FindAll(".mud-dialog"));
+        cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".mud-dialog")));
     }
 }

@@ -48,7 +48,7 @@ public class IntegrationListTests : ClientTest
     [Theory]
     [InlineData(IntegrationStatus.Draft)]
     [InlineData(IntegrationStatus.Published)]
-    public void CardShowsNameAndStatusAndItsButtonOpensItsIntegration(IntegrationStatus status)
+    public async Task CardShowsNameAndStatusAndItsButtonOpensItsIntegration(IntegrationStatus status)
     {
         var crm = new IntegrationModel { Id = Guid.NewGuid(), Name = "Crm", Description = "Customers", Color = "#123456", Status = status };
         Server.Answer = _ => new[] { crm };
@@ -61,7 +61,8 @@ public class IntegrationListTests : ClientTest
         Assert.Equal($"http://blob.test/icons/{crm.Id}", page.Find(".mud-card-header img").GetAttribute("src"));
         var open = page.Find(".mud-card-actions button");
         Assert.Equal(("Open", "color: #123456;"), (open.TextContent.Trim(), open.GetAttribute("style")));
-        open.Click();
+        // The sync Click only queues the event while a render holds the dispatcher; this awaits it.
+        await open.ClickAsync(new());
         Assert.EndsWith($"/Integrations/{crm.Id}", Get<NavigationManager>().Uri);
     }
 
