@@ -36,9 +36,9 @@ public class ApiServiceTests : ClientTest
         Server.Answer = _ => Array.Empty<IntegrationModel>();
         var api = Get<IIntegrationApiService>();
 
-        await api.GetList(new Dictionary<string, string> { ["a"] = "1", ["b"] = "2" });
+        await api.GetList(new Dictionary<string, string> { ["a"] = "1", ["b"] = "R&D #2+5%" });
         await api.GetList(null);
 
-        Assert.Equal(["/api/v1/Integrations?a=1&b=2", "/api/v1/Integrations"], Server.Requests.Select(r => r.Uri));
+        Assert.Equal(["/api/v1/Integrations?a=1&b=R%26D%20%232%2B5%25", "/api/v1/Integrations"], Server.Requests.Select(r => r.Uri));
     }
 }

@@ -36,6 +36,7 @@ public class ComponentsTests : BunitContext, IAsyncLifetime
         {
             new FieldModel { Label = "Name", Type = typeof(TextControl).FullName, DefaultValue = "hello" },
             new FieldModel { Label = "Kept", Type = typeof(TextControl).FullName, DefaultValue = "other" },
+            new FieldModel { Label = "Id", Type = typeof(GuidControl).FullName },
         };
         var form = Render<CustomForm>(ps => ps
             .Add(p => p.Fields, fields)
@@ -44,9 +45,11 @@ public class ComponentsTests : BunitContext, IAsyncLifetime
 
         Assert.Equal("hello", properties["Name"]);
         Assert.Equal("mine", properties["Kept"]);
+        Assert.True(Guid.TryParse(properties["Id"], out _));
+        Assert.Equal(properties["Id"], form.FindAll("input")[2].GetAttribute("value"));
 
         form.FindAll("input")[1].Change("edited");
-        Assert.Equal(new Dictionary<string, string> { ["Kept"] = "edited", ["Name"] = "hello" }, changed);
+        Assert.Equal(new Dictionary<string, string> { ["Kept"] = "edited", ["Name"] = "hello", ["Id"] = properties["Id"] }, changed);
     }
 
     [Fact]
@@ -71,15 +74,19 @@ public class ComponentsTests : BunitContext, IAsyncLifetime
         Assert.Equal(Icons.Material.Filled.AlarmOn, field.Instance.Icon);
     }
 
-    [Fact]
-    public void ActionListReloadsOnSearchAndFilterAndTheSelectedChipAgainClearsTheFilter()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ActionListReloadsOnSearchAndFilterAndTheSelectedChipAgainClearsTheFilter(bool disableSearch)
     {
         var viewModel = new CountingActionListViewModel(Services.GetRequiredService<IStringLocalizer<ComponentsTests>>())
         {
             Filters = ["Actions", "Workflows"],
+            DisableSearch = disableSearch,
         };
         var list = Render<ActionList>(ps => ps.Add(p => p.ViewModel, viewModel));
         Assert.Equal(1, viewModel.Loads);
+        Assert.Equal(disableSearch ? 0 : 1, list.FindAll("input").Count);
 
         var chip = list.FindAll(".mud-chip").Single(c => c.TextContent == "Actions");
         chip.Click();

@@ -37,15 +37,20 @@ public class ControlTests : ClientTest
     public void FieldListSendsBackTheFieldEditedInItsTable()
     {
         string? changed = null;
-        var fields = JsonSerializer.Serialize(new List<FieldModel> { new() { Label = "Nested", Type = typeof(TextControl).FullName } });
+        var fields = JsonSerializer.Serialize(new List<FieldModel>
+        {
+            new() { Label = "Nested", Type = typeof(TextControl).FullName, Description = "first" },
+            new() { Label = "Nested", Type = typeof(TextControl).FullName, Description = "second" }
+        });
         var cut = RenderWithProviders(Component<FieldListControl>(("Value", fields),
             ("ValueChanged", EventCallback.Factory.Create<string>(this, value => changed = value))));
 
-        cut.FindAll("button.mud-icon-button")[0].Click();
+        cut.FindAll("button.mud-icon-button")[2].Click();
         cut.WaitForElement(".mud-dialog input").Input("Renamed");
         cut.FindAll(".mud-dialog button").Single(b => b.TextContent.Trim() == "Add").Click();
 
-        cut.WaitForAssertion(() => Assert.Equal(["Renamed"], JsonSerializer.Deserialize<List<FieldModel>>(changed!)!.Select(f => f.Label)));
+        cut.WaitForAssertion(() => Assert.Equal(["Nested first", "Renamed second"],
+            JsonSerializer.Deserialize<List<FieldModel>>(changed!)!.Select(f => $"{f.Label} {f.Description}")));
     }
 
     [Fact]

@@ -9,6 +9,7 @@ using MelsaTra.Client.Integrations.Enums;
 using MelsaTra.Client.Integrations.Interfaces;
 using MelsaTra.Client.Integrations.ViewModels.Components;
 using MelsaTra.Client.Integrations.ViewModels.Tabs;
+using MelsaTra.Client.Integrations.Views.Components;
 using MelsaTra.Client.Integrations.Views.Pages;
 using MelsaTra.Client.Publishes.Views.Tabs;
 using MelsaTra.Client.Workflow.Views.Tabs;
@@ -60,6 +61,17 @@ public class IntegrationDetailTests : ClientTest
     }
 
     [Fact]
+    public void HeaderOpensATabSetBeforeItsTabsHaveRendered()
+    {
+        var header = Header();
+        header.ActiveTab = IntegrationDetailTabs.Fields;
+
+        var cut = RenderWithProviders(Component<IntegrationDetailHeader>(("ViewModel", header)));
+
+        cut.WaitForAssertion(() => Assert.Equal(IntegrationDetailTabs.Fields, header.MudTabs!.ActivePanel!.ID));
+    }
+
+    [Fact]
     public void DetailPageOfAnUnknownIntegrationGoesBackToTheList()
     {
         Server.Answer = _ => System.Net.HttpStatusCode.NotFound;
@@ -93,6 +105,21 @@ public class IntegrationDetailTests : ClientTest
         Assert.All(Server.Requests, r => Assert.Equal(("PUT", CrmUri), (r.Method, r.Uri)));
         Assert.Equal([["Name"], ["Full name"], []], Server.Requests.Select(r =>
             JsonSerializer.Deserialize<IntegrationModel>(r.Body, JsonSerializerOptions.Web)!.Fields.Select(f => f.Label)));
+    }
+
+    [Fact]
+    public async Task FieldTabEditsOnlyTheGivenFieldOfTwoThatShareALabel()
+    {
+        var dialogs = new DialogStandIn();
+        Services.AddSingleton<IDialogService>(dialogs);
+        var tab = Get<IntegrationFieldTabViewModel>();
+        _crm.Fields = [new FieldModel { Label = "Name", Description = "first" }, new FieldModel { Label = "Name", Description = "second" }];
+        tab.Integration = _crm;
+
+        dialogs.Answer = p => { ((FieldModel)p["Field"]!).Label = "Other"; return DialogResult.Ok(p["Field"]); };
+        await tab.ShowEditFieldDialogCommand.ExecuteAsync(_crm.Fields[1]);
+
+        Assert.Equal(["Name first", "Other second"], _crm.Fields.Select(f => $"{f.Label} {f.Description}"));
     }
 
     [Fact]
@@ -181,6 +208,20 @@ public class IntegrationDetailTests : ClientTest
             Assert.Empty(Server.Requests);
             Assert.Single(cut.FindAll(".mud-dialog"));
         }
+    }
+
+    [Fact]
+    public async Task UploadIconOfAFileOverTheReadLimitSendsNothingAndFreesTheDialog()
+    {
+        var cut = RenderWithProviders();
+        await cut.InvokeAsync(() => Header().ShowUploadIconDialogCommand.ExecuteAsync(null));
+        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[600_000], "big.png"));
+
+        Click(cut, "Upload");
+
+        cut.WaitForAssertion(() => Assert.False(cut.FindAll("button").Single(b => b.TextContent.Trim() == "Upload").HasAttribute("disabled")));
+        Assert.Empty(Server.Requests);
+        Assert.Single(cut.FindAll(".mud-dialog"));
     }
 
     [Fact]

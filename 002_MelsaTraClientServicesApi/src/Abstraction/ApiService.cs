@@ -231,7 +231,8 @@ public abstract class ApiService<TModel, TId> : IApiService<TModel, TId>
     }
 
     /// <summary>
-    /// Keys and values are appended as given, without URL encoding, in the dictionary's own order.
+    /// Keys are appended as given and values URL-encoded (a null value as empty), in the
+    /// dictionary's own order.
     /// </summary>
     protected string BuildQueryString(
         IDictionary<string, string>? queryParams = null)
@@ -247,7 +248,7 @@ public abstract class ApiService<TModel, TId> : IApiService<TModel, TId>
         {
             // The first pair starts with "?" and each later pair with "&".
             result += first ? "?" : "&";
-            result += pair.Key + "=" + pair.Value;
+            result += pair.Key + "=" + Uri.EscapeDataString(pair.Value ?? "");
             first = false;
         }
         return result;

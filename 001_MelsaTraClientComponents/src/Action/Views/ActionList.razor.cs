@@ -22,10 +22,9 @@ public class ActionList : ChildViewBase<IActionListViewModel>
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        // The search grid is left out when search is disabled or there are no filters.
-        // RenderSearchBar still checks each flag, so with this guard the search box only ever
-        // shows together with the chips.
-        if (!ViewModel.DisableSearch && ViewModel.HasFilters)
+        // The search grid is left out only when search is disabled and there are no filters;
+        // RenderSearchBar then checks each flag, so either part can show alone.
+        if (!ViewModel.DisableSearch || ViewModel.HasFilters)
         {
             builder.OpenComponent<MudGrid>(0);
             builder.AddComponentParameter(1, "Class", "mb-2");

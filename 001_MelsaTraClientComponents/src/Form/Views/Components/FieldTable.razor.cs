@@ -57,10 +57,9 @@ public class FieldTable : ComponentBase
         // a different List instance from the one it passed in.
         Fields = Fields.Select(x =>
         {
-            // Rows are matched by Label, not by reference, so every existing field that shares the
-            // edited field's old label is replaced by the dialog result. Labels should be unique
-            // for an edit to touch one row only.
-            if (x.Label != item.Label) return x;
+            // Rows are matched by reference, so only the edited row is replaced by the dialog
+            // result, even when another field shares its label.
+            if (x != item) return x;
             return (result.Data as FieldModel)!;
         }).ToList();
 

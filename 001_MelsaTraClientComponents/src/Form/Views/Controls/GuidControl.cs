@@ -35,11 +35,10 @@ public class GuidControl : BaseControl
     {
         if (string.IsNullOrEmpty(this.Value))
         {
-            // A missing value gets a fresh GUID each time parameters arrive empty. It is set only
-            // locally, not sent through ValueChanged, so the parent does not hold this ID until
-            // the user edits the field; until then each parameter pass with an empty value shows a
-            // new one.
+            // A missing value gets a fresh GUID, sent through ValueChanged so the parent holds the
+            // ID that is shown, as CustomForm sends a seeded default.
             this.Value = Guid.NewGuid().ToString();
+            this.ValueChanged.InvokeAsync(this.Value);
         }
     }
 }

@@ -113,8 +113,8 @@ public sealed partial class IntegrationDetailHeaderViewModel(
         // A failed export produces no file and no message.
         if (result.Succeeded){
             string json = _jsonService.Serialize(result.Data);
-            // Encoded as ASCII, so any non-ASCII character in the exported JSON is written as '?'.
-            byte[] bytes = System.Text.Encoding.ASCII.GetBytes(json);
+            // Encoded as UTF-8, the encoding the import reads back.
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json);
             // The file name comes straight from the integration name, so characters the file
             // system rejects pass through as they are.
             string fileName = Integration.Name + ".json";
@@ -138,9 +138,9 @@ public sealed partial class IntegrationDetailHeaderViewModel(
     }
 
     partial void OnActiveTabChanged(IntegrationDetailTabs value){
-        // ActiveTab can be set before an integration is loaded; activation is skipped then, and
-        // OnAfterRender covers the first render.
-        if (Integration != null){
+        // ActiveTab can be set before the tabs component has rendered; activation is skipped then,
+        // and OnAfterRender covers the first render.
+        if (MudTabs != null){
             MudTabs.ActivatePanel(ActiveTab, false);
         }
     }

@@ -106,13 +106,21 @@ public sealed partial class UploadIconDialogViewModel : ViewModelBase
 
     /// <summary>
     /// Reads the whole browser file into memory; OpenReadStream is called with its default size
-    /// limit, so larger files throw here.
+    /// limit, so a larger file, or any failed read, gives null.
     /// </summary>
-    private async Task<byte[]> GetArrayFromFile(IBrowserFile file)
+    private async Task<byte[]?> GetArrayFromFile(IBrowserFile file)
     {
-        using var ms = new System.IO.MemoryStream();
+        try
+        {
+            using var ms = new System.IO.MemoryStream();
+            await using var stream = file.OpenReadStream();
 
-        await file.OpenReadStream().CopyToAsync(ms);
-        return ms.ToArray();
+            await stream.CopyToAsync(ms);
+            return ms.ToArray();
+        }
+        catch (Exception)
+        {
+            return null;
+        }
     }
 }

@@ -95,10 +95,10 @@ public sealed partial class IntegrationFieldTabViewModel(
             return;
         }
 
-        // Fields are matched by label, so every field sharing the edited field's label is replaced
-        // with the dialog result.
+        // Fields are matched by reference, so only the edited field is replaced with the dialog
+        // result, even when another field shares its label.
         Integration.Fields = Integration.Fields
-            .Select(x => x.Label == field.Label
+            .Select(x => x == field
                 ? (FieldModel?) result?.Data!
                 : x)
             .ToList();

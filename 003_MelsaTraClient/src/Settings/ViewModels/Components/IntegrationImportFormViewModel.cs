@@ -119,8 +119,8 @@ public sealed partial class IntegrationImportFormViewModel : ViewModelBase, IInt
 		{
 			// Any exception, including a file over the size limit or JSON that doesn't match the
 			// model, ends in the same format error below.
-			var content = await JsonSerializer.DeserializeAsync<IntegrationExportModel>(
-				file.OpenReadStream(maxAllowedSize: 512000 /*500kb*/));
+			await using var stream = file.OpenReadStream(maxAllowedSize: 512000 /*500kb*/);
+			var content = await JsonSerializer.DeserializeAsync<IntegrationExportModel>(stream);
 			return content;
 		}
 		catch (Exception)
