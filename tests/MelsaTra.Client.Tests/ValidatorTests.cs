@@ -10,7 +10,7 @@ public class ValidatorTests
     [Fact]
     public void IntegrationNeedsNameAndDescriptionWithinTheirLengths()
     {
-        var validator = new IntergrationValidator();
+        var validator = new IntegrationValidator();
 
         Assert.True(validator.Validate(new IntegrationModel { Name = new string('n', 50), Description = "d" }).IsValid);
         var result = validator.Validate(new IntegrationModel { Name = new string('n', 51), Description = "" });

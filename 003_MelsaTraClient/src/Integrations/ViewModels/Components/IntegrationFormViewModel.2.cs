@@ -40,7 +40,7 @@ public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrati
             throw new ArgumentNullException(nameof(validatorFactory));
         }
 
-        Validator = validatorFactory.GetValidator<IntergrationValidator, IntegrationModel>();
+        Validator = validatorFactory.GetValidator<IntegrationValidator, IntegrationModel>();
         Localizer = localizer ?? throw new ArgumentNullException(nameof(localizer));
         _integrationApiService = integrationApiService ?? throw new ArgumentNullException(nameof(integrationApiService));
     }

@@ -6,9 +6,9 @@ namespace MelsaTra.Client.Integrations.Validators;
 /// <summary>
 /// Name and Description are both required; whitespace-only or null fails NotEmpty.
 /// </summary>
-public class IntergrationValidator : AbstractValidator<IntegrationModel>
+public class IntegrationValidator : AbstractValidator<IntegrationModel>
 {
-    public IntergrationValidator()
+    public IntegrationValidator()
     {
         // Example: a 51-character name fails, 50 passes.
         RuleFor(x => x.Name).NotEmpty().MaximumLength(50);
