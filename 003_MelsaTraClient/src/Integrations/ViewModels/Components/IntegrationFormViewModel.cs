@@ -1,70 +1,108 @@
-using MelsaTra.Client.Components.Shared.Interfaces;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
 using MelsaTra.Client.Core.Api;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.Services.Shared;
+using MelsaTra.Client.Core.Validation;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Contracts.Enums;
+using MelsaTra.Client.Integrations.Validators;
 using MelsaTra.Contracts.Models.Integration;
-using MelsaTra.Contracts.Services.Wrapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Extensions.Localization;
-using Microsoft.Extensions.Options;
 using MudBlazor;
 
 namespace MelsaTra.Client.Integrations.ViewModels.Components;
-/// <summary>
-/// Provides a ViewModel for integration forms, enabling creation, validation, and submission of integration data
-/// with support for dynamic settings, property grids, and localization.
-/// </summary>
-/// <param name="apiService">The API service used for managing integrations and backend communication.</param>
-/// <param name="snackbar">The snackbar service used to display user notifications.</param>
-/// <param name="localizer">The localization service for UI text resources.</param>
-/// <param name="validationGrid">The validation UI component for displaying form errors.</param>
-public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrationFormViewModel
-{
-	/// <summary>
-	/// Service used for API interactions related to integrations.
-	/// </summary>
-	private readonly IIntegrationApiService _apiService;
-	/// <summary>
-	/// Provides an instance of <see cref="ISnackbar"/> used for displaying notifications or brief messages to the user.
-	/// </summary>
-	private readonly ISnackbar         _snackbar;
-	/// <summary>
-  /// Provides localized string resources for the current instance of <see cref="IntegrationFormViewModel"/>.
-  /// </summary>
-	private IStringLocalizer<IntegrationFormViewModel>? _localizer;
-	/// <summary>
-	/// Tailwind-style and MudBlazor utility classes for the file drop zone; DragClass starts from
-	/// this value and can be reset back to it.
-	/// </summary>
-	private const string DefaultDragClass = "relative rounded-lg border-2 border-dashed pa-4 mt-4 mud-width-full mud-height-full z-10";
 
-	 /// <summary>
-	 /// Defaults to the literal "Edit", which is not run through the localizer, so it shows
-	 /// untranslated until something assigns a localized value.
-	 /// </summary>
-	 [ObservableProperty] private string _cardButtonText = "Edit";
-	 [ObservableProperty] private string? _searchString;
-	 /// <summary>
-	 /// Defaults to Guid.Empty until a status is chosen, so code reading it must treat Guid.Empty
-	 /// as "no status".
-	 /// </summary>
-	 [ObservableProperty] private Guid _statusId;
-	 /// <summary>
-	 /// IsLoading and IsProcessing are separate flags, so the view can tell data loading apart from
-	 /// a submit in progress.
-	 /// </summary>
-	 [ObservableProperty] private bool _isLoading;
-	 [ObservableProperty] private bool _isProcessing;
-	 /// <summary>
-	 /// Starts from the default class so the drop zone looks right before any drag event changes
-	 /// it.
-	 /// </summary>
-	 [ObservableProperty] private string _dragClass = DefaultDragClass;
-	/// <summary>
-	/// Gets the event that is raised when an integration operation is complete, providing the resulting GUID.
-	/// </summary>
-	public event Action<Guid>? OnComplete;
+public sealed partial class IntegrationFormViewModel : ViewModelBase, IIntegrationFormViewModel{
+    /// <summary>
+    /// Built once per view model from the factory, so every save validates against the same
+    /// IntegrationModel validator.
+    /// </summary>
+    public IValidatorDecorator Validator { get; }
+    public IStringLocalizer Localizer { get; }
+
+    public event Action<Guid> OnFormSaved;
+    private readonly IIntegrationApiService _integrationApiService;
+
+    // ------------------------------------------------------------------------
+
+    public IntegrationFormViewModel(
+        [NotNull] IStringLocalizer<IntegrationFormViewModel> localizer,
+        [NotNull] IIntegrationApiService integrationApiService,
+        [NotNull] IValidatorFactory validatorFactory
+        ){
+        // Checked by hand before the validator is fetched, because it is used right away and never
+        // stored.
+        if (validatorFactory == null){
+            throw new ArgumentNullException(nameof(validatorFactory));
+        }
+
+        Validator = validatorFactory.GetValidator<IntegrationValidator, IntegrationModel>();
+        Localizer = localizer ?? throw new ArgumentNullException(nameof(localizer));
+        _integrationApiService = integrationApiService ?? throw new ArgumentNullException(nameof(integrationApiService));
+    }
+
+    // ------------------------------------------------------------------------
+
+    [ObservableProperty]
+    private IntegrationModel _integration;
+
+    // ------------------------------------------------------------------------
+
+    #region [Cancel]
+
+    [ObservableProperty]
+    private IRelayCommand _cancelCommand;
+
+    /// <summary>
+    /// The cancel button is shown only when a caller supplies a command; the form has no cancel
+    /// behaviour of its own.
+    /// </summary>
+    public bool HasCancelButton => CancelCommand != null;
+
+    #endregion
+
+    // ------------------------------------------------------------------------
+
+    #region [Save]
+
+    [ObservableProperty]
+    private MudForm _form;
+
+    /// <summary>
+    /// Lets the view hold back the form until a model is assigned, since saving reads Integration
+    /// without a null check.
+    /// </summary>
+    public bool HasIntegration => Integration != null;
+
+    [RelayCommand]
+    private async Task OnSave(){
+        // Form must already be bound by the view; validation has to finish before IsValid is read,
+        // or the result is stale.
+        await Form.Validate();
+        if (!Form.IsValid){
+            return;
+        }
+
+        // IsNew decides create versus update. A create reports the server-assigned id, an update
+        // the existing one.
+        if (Integration.IsNew){
+            Contracts.Services.Wrapper.IResult<Guid> result = await _integrationApiService.Create(Integration);
+            // On failure nothing is raised and the form stays open; OnFormSaved fires only after a
+            // successful save.
+            if (result.Succeeded){
+                OnFormSaved?.Invoke(result.Data);
+            }
+        } else{
+            Contracts.Services.Wrapper.IResult result = await _integrationApiService.Update(Integration);
+            if (result.Succeeded){
+                OnFormSaved?.Invoke(Integration.Id);
+            }
+        }
+    }
+
+    #endregion
 }
