@@ -27,10 +27,10 @@ namespace MelsaTra.Client.Services.Api.Services
 		/// service's resources, not this one's.
 		/// </summary>
 		public NotificationSubscriptionApiService(
-			[NotNull] IModelEvents<NotificationSubscriptionModel> notificationModel,
+			[NotNull] IModelEvents<NotificationSubscriptionModel> modelChanged,
 			[NotNull] HttpClient httpClient,
 			[NotNull] IStringLocalizer<NotificationsApiService> localizer,
-			[NotNull] ISnackbar snackbar) : base(notificationModel, httpClient, localizer, snackbar)
+			[NotNull] ISnackbar snackbar) : base(modelChanged, httpClient, localizer, snackbar)
 		{
 		}
 

@@ -24,10 +24,10 @@ namespace MelsaTra.Client.Services.Api.Services
 		public override string GetModelName(NotificationModel model) => model.Message;
 
 		public NotificationsApiService(
-			[NotNull] IModelEvents<NotificationModel> notificationModel,
+			[NotNull] IModelEvents<NotificationModel> modelChanged,
 			[NotNull] HttpClient httpClient,
 			[NotNull] IStringLocalizer<NotificationsApiService> localizer,
-			[NotNull] ISnackbar snackbar) : base(notificationModel, httpClient, localizer, snackbar)
+			[NotNull] ISnackbar snackbar) : base(modelChanged, httpClient, localizer, snackbar)
 		{
 		}
 

@@ -17,10 +17,7 @@ namespace MelsaTra.Client.Services.Api.Services
 	/// </summary>
 	public class SessionApiService : ApiService<SessionModel, Guid>, ISessionApiService
 	{
-		/// <summary>
-		/// The constant name and its text differ; the text is shown when GetDictionary fails.
-		/// </summary>
-		private const string UnableToLoadSession = "Unable to load dictionary";
+		private const string UnableToLoadDictionary = "Unable to load dictionary";
 		private const string UnableToLoadTimeline = "Unable to load timeline";
 
 		private const string UnableToRetryWorkflow = "Unable to retry workflow";
@@ -78,7 +75,7 @@ namespace MelsaTra.Client.Services.Api.Services
 			}
 			catch (Exception exception)
 			{
-				_snackbar.Add(_localizer.GetString(UnableToLoadSession), Severity.Error);
+				_snackbar.Add(_localizer.GetString(UnableToLoadDictionary), Severity.Error);
 				return Result<string>.Fail(exception.Message);
 			}
 		}

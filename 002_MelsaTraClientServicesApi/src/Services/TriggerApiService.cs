@@ -22,10 +22,10 @@ namespace MelsaTra.Client.Services.Api.Services
 		public override string GetModelName(TriggerModel model) => model.Name;
 
 		public TriggerApiService(
-			[NotNull] IModelEvents<TriggerModel> triggerModel,
+			[NotNull] IModelEvents<TriggerModel> modelChanged,
 			[NotNull] HttpClient httpClient,
 			[NotNull] IStringLocalizer<TriggerApiService> localizer,
-			[NotNull] ISnackbar snackbar) : base(triggerModel, httpClient, localizer, snackbar)
+			[NotNull] ISnackbar snackbar) : base(modelChanged, httpClient, localizer, snackbar)
 		{
 		}
 	}

@@ -31,8 +31,8 @@ public class UserApiService : ApiService<UserModel, Guid>, IUserApiService
         return model.Name;
     }
 
-    public UserApiService([NotNull] IModelEvents<UserModel> model, [NotNull] HttpClient httpClient, [NotNull] IStringLocalizer<UserApiService> localizer,
-        [NotNull] ISnackbar snackbar) : base(model, httpClient, localizer, snackbar)
+    public UserApiService([NotNull] IModelEvents<UserModel> modelChanged, [NotNull] HttpClient httpClient, [NotNull] IStringLocalizer<UserApiService> localizer,
+        [NotNull] ISnackbar snackbar) : base(modelChanged, httpClient, localizer, snackbar)
     {
     }
 

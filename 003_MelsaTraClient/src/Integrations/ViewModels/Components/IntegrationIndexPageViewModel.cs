@@ -57,7 +57,7 @@ public sealed partial class IntegrationIndexPageViewModel : ViewModelBase
 	[ObservableProperty] private Guid _integrationId = Guid.Empty;
 
 	/// <summary>
-	/// Service that keeps UI state and handles route changes for this page.
+	/// Handles route changes for this page.
 	/// </summary>
-	private readonly INavigationManager _viewStateService;
+	private readonly INavigationManager _navigationManager;
 }

@@ -39,7 +39,7 @@ public sealed partial class AddIntegrationDialogViewModel : ViewModelBase
 	/// <summary>
 	/// Gets or sets a value indicating whether the dialog has completed loading its initial data.
 	/// </summary>
-	[ObservableProperty] private bool _dateLoaded;
+	[ObservableProperty] private bool _dataLoaded;
 	/// <summary>
 	/// Provides localized string resources for UI elements and controls based on the current culture.
 	/// </summary>

@@ -87,12 +87,12 @@ public sealed partial class UploadIconDialogViewModel : ViewModelBase
             return;
         }
 
-        var integration = new UploadIconModel()
+        var icon = new UploadIconModel()
         {
             FileData = file,
         };
 
-        await _integrationApiService.UploadIcon(IntegrationId, integration);
+        await _integrationApiService.UploadIcon(IntegrationId, icon);
         IsProcessing = false;
         // The dialog closes only after the upload call has returned.
         DialogInstance.Close();
