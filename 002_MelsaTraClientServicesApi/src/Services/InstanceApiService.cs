@@ -25,9 +25,7 @@ public class InstanceApiService :
 
     public override string GetModelName(InstanceModel model)
     {
-        // Name is declared on InstanceListModel, which every InstanceModel is, so the cast always
-        // holds.
-        return ((InstanceListModel)model).Name;
+        return model.Name;
     }
 
     public InstanceApiService([NotNull] IModelEvents<InstanceModel> modelChanged,

@@ -58,9 +58,7 @@ public class IntegrationApiService :
 
     public override string GetModelName(IntegrationModel model)
     {
-        // Name is declared on IntegrationListModel, which every IntegrationModel is, so the cast
-        // always holds.
-        return ((IntegrationListModel)model).Name;
+        return model.Name;
     }
 
     #endregion

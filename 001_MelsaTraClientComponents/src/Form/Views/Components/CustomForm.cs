@@ -68,16 +68,16 @@ public class CustomForm : ComponentBase
         foreach (FieldModel @field in Fields)
         {
             __builder.OpenComponent<CustomControl>(0);
-            __builder.AddComponentParameter(1, "Type", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(@field.Type));
-            __builder.AddComponentParameter(2, "Required", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(@field.Required));
-            __builder.AddComponentParameter(3, "ReadOnly", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(@field.ReadOnly));
-            __builder.AddComponentParameter(4, "Description", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(@field.Description));
-            __builder.AddComponentParameter(5, "Options", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IDictionary<System.String, System.String>>(@field.Options));
-            __builder.AddComponentParameter(6, "Label", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(@field.Label));
-            __builder.AddComponentParameter(7, "Value", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(GetProperty(field)));
+            __builder.AddComponentParameter(1, "Type", @field.Type);
+            __builder.AddComponentParameter(2, "Required", @field.Required);
+            __builder.AddComponentParameter(3, "ReadOnly", @field.ReadOnly);
+            __builder.AddComponentParameter(4, "Description", @field.Description);
+            __builder.AddComponentParameter(5, "Options", @field.Options);
+            __builder.AddComponentParameter(6, "Label", @field.Label);
+            __builder.AddComponentParameter(7, "Value", GetProperty(field));
             // The lambda captures the loop variable, which in C# foreach is fresh per iteration,
             // so each control writes to its own field.
-            __builder.AddComponentParameter(8, "ValueChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, async (prop) => await this.SetProperty(field, prop))));
+            __builder.AddComponentParameter(8, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, async (prop) => await this.SetProperty(field, prop)));
             __builder.CloseComponent();
         }
     }

@@ -18,16 +18,16 @@ public class FieldListControl : BaseControl
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<FieldTable>(0);
-        __builder.AddComponentParameter(1, "Required", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Required));
+        __builder.AddComponentParameter(1, "Required", Required);
         // ReadOnly is passed on as Disabled, so the table cannot be edited at all when the field
         // is read-only.
-        __builder.AddComponentParameter(2, "Disabled", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(ReadOnly));
-        __builder.AddComponentParameter(3, "HelperText", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Description));
-        __builder.AddComponentParameter(4, "Label", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Label));
-        __builder.AddComponentParameter(5, "Fields", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>(Fields));
+        __builder.AddComponentParameter(2, "Disabled", ReadOnly);
+        __builder.AddComponentParameter(3, "HelperText", Description);
+        __builder.AddComponentParameter(4, "Label", Label);
+        __builder.AddComponentParameter(5, "Fields", Fields);
         // The table reports edits through this callback; an edit hands a new list, which UpdateValue
         // keeps before serializing it.
-        __builder.AddComponentParameter(6, "FieldsChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>(this, UpdateValue)));
+        __builder.AddComponentParameter(6, "FieldsChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Collections.Generic.List<MelsaTra.Contracts.Models.Form.FieldModel>>(this, UpdateValue));
         __builder.CloseComponent();
     }
 

@@ -16,20 +16,20 @@ public class NumericControl : BaseControl
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<MudItem>(0);
-        __builder.AddComponentParameter(1, "xs", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Int32>(12));
+        __builder.AddComponentParameter(1, "xs", 12);
         __builder.AddAttribute(2, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
         {
             __builder2.OpenComponent<MudBlazor.MudNumericField<System.Int32>>(3);
-            __builder2.AddComponentParameter(4, "Label", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Label));
+            __builder2.AddComponentParameter(4, "Label", Label);
             // Min of 0 stops the field from producing negatives, but a negative value already
             // stored still parses and is shown.
-            __builder2.AddComponentParameter(5, "Min", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Int32>(0));
-            __builder2.AddComponentParameter(6, "Variant", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<MudBlazor.Variant>(Variant.Outlined));
-            __builder2.AddComponentParameter(7, "Disabled", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(ReadOnly));
-            __builder2.AddComponentParameter(8, "Required", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Required));
-            __builder2.AddComponentParameter(9, "Value", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Int32>(Number));
-            __builder2.AddComponentParameter(10, "ValueChanged", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.Int32>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Int32>(this, OnNumberChanged)));
-            __builder2.AddComponentParameter(11, "HelperText", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Description));
+            __builder2.AddComponentParameter(5, "Min", 0);
+            __builder2.AddComponentParameter(6, "Variant", Variant.Outlined);
+            __builder2.AddComponentParameter(7, "Disabled", ReadOnly);
+            __builder2.AddComponentParameter(8, "Required", Required);
+            __builder2.AddComponentParameter(9, "Value", Number);
+            __builder2.AddComponentParameter(10, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Int32>(this, OnNumberChanged));
+            __builder2.AddComponentParameter(11, "HelperText", Description);
             __builder2.CloseComponent();
         }
         ));

@@ -20,15 +20,15 @@ public class AddIntegrationButton : ViewBase<IntegrationButtonViewModel>
     {
     __builder.OpenComponent<MudButton>(0);
     __builder.AddComponentParameter(1, "StartIcon", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Icons.Material.Filled.Add));
+    global::MudBlazor.Icons.Material.Filled.Add);
     __builder.AddComponentParameter(2, "FullWidth", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(true));
+    true);
     __builder.AddComponentParameter(3, "Class", 
     "pa-4 mb-2");
     __builder.AddComponentParameter(4, "Color", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Color.Primary));
+    global::MudBlazor.Color.Primary);
     __builder.AddComponentParameter(5, "Variant", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Variant.Filled));
+    global::MudBlazor.Variant.Filled);
     // Clicking goes through the command, which does nothing while it cannot execute.
     __builder.AddComponentParameter(6, "OnClick", 
     EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.ShowCreateIntegrationDialogCommand.HandleExecute(null)));

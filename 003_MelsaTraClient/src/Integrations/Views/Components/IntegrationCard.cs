@@ -25,11 +25,11 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
     // per row on wider screens.
     __builder.OpenComponent<MudItem>(0);
     __builder.AddComponentParameter(1, "xs", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(12));
+    12);
     __builder.AddComponentParameter(2, "sm", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(12));
+    12);
     __builder.AddComponentParameter(3, "md", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(4));
+    4);
     __builder.AddAttribute(4, "ChildContent", 
     (RenderFragment)((__builder2) => {
         __builder2.OpenComponent<MudCard>(5);
@@ -42,15 +42,11 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
                 // something to show when no icon has been uploaded.
                 __builder4.OpenComponent<Avatar>(9);
                 __builder4.AddComponentParameter(10, "IconUrl", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.IconUrl));
-                // Integration is read as IntegrationListModel, where Name is declared; every
-                // IntegrationModel is one, so the cast always holds.
+                this.ViewModel.IconUrl);
                 __builder4.AddComponentParameter(11, "Name", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(((IntegrationListModel)this.ViewModel.Integration).Name));
-                // Color is read without the cast, so it comes from whatever type the Integration
-                // property is declared as.
+                this.ViewModel.Integration.Name);
                 __builder4.AddComponentParameter(12, "Color", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.Integration.Color));
+                this.ViewModel.Integration.Color);
                 __builder4.CloseComponent();
             }
             )
@@ -59,10 +55,10 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
             (RenderFragment)((__builder4) => {
                 __builder4.OpenComponent<MudText>(14);
                 __builder4.AddComponentParameter(15, "Typo", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Typo.h5));
+                global::MudBlazor.Typo.h5);
                 __builder4.AddAttribute(16, "ChildContent", 
                 (RenderFragment)((__builder5) => {
-                    __builder5.AddContent(17, ((IntegrationListModel)this.ViewModel.Integration).Name);
+                    __builder5.AddContent(17, this.ViewModel.Integration.Name);
                 }
                 )
                 );
@@ -76,9 +72,9 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
                 // mapping from status to look is kept there, not in this markup.
                 __builder4.OpenComponent<MudChip<string>>(19);
                 __builder4.AddComponentParameter(20, "Color", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.StatusColor));
+                this.ViewModel.StatusColor);
                 __builder4.AddComponentParameter(21, "Icon", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.StatusIcon));
+                this.ViewModel.StatusIcon);
                 __builder4.AddAttribute(22, "ChildContent", 
                 (RenderFragment)((__builder5) => {
                     __builder5.AddContent(23, this.ViewModel.StatusName);
@@ -98,7 +94,7 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
                 __builder4.AddComponentParameter(28, "Class", 
                 "integration-card-text");
                 __builder4.AddComponentParameter(29, "Typo", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Typo.body1));
+                global::MudBlazor.Typo.body1);
                 __builder4.AddAttribute(30, "ChildContent", 
                 (RenderFragment)((__builder5) => {
                     // Description is rendered as plain text content, so any markup in it is shown
@@ -118,11 +114,11 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
             (RenderFragment)((__builder4) => {
                 __builder4.OpenComponent<MudButton>(35);
                 __builder4.AddComponentParameter(36, "Size", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Size.Large));
+                global::MudBlazor.Size.Large);
                 // Button style, text and command are all supplied per card, letting the same card
                 // show different actions for different integrations.
                 __builder4.AddComponentParameter(37, "Style", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.ButtonStyle));
+                this.ViewModel.ButtonStyle);
                 // The integration itself is passed as the command parameter so one shared command
                 // can tell which card was clicked.
                 __builder4.AddComponentParameter(38, "OnClick", 

@@ -40,7 +40,7 @@ public class IntegrationCardList : ChildViewBase<IIntegrationCardListViewModel>
                     // place instead of moving them.
                     __builder2.OpenComponent<IntegrationCard>(4);
                     __builder2.AddComponentParameter(5, "ViewModel", 
-                    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(integrationCardViewModel));
+                    integrationCardViewModel);
                     __builder2.CloseComponent();
                 }
             
@@ -49,16 +49,16 @@ public class IntegrationCardList : ChildViewBase<IIntegrationCardListViewModel>
             {
                 __builder2.OpenComponent<MudItem>(6);
                 __builder2.AddComponentParameter(7, "xs", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(12));
+                12);
                 __builder2.AddComponentParameter(8, "Class", 
                 "mt-10");
                 __builder2.AddAttribute(9, "ChildContent", 
                 (RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<MudText>(10);
                     __builder3.AddComponentParameter(11, "Align", 
-                    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Align.Center));
+                    global::MudBlazor.Align.Center);
                     __builder3.AddComponentParameter(12, "Typo", 
-                    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Typo.h5));
+                    global::MudBlazor.Typo.h5);
                     __builder3.AddAttribute(13, "ChildContent", 
                     (RenderFragment)((__builder4) => {
                         // The key text is spelled as written; the resource entry must use this

@@ -40,8 +40,7 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
     {
     __builder.OpenComponent<MudDialog>(0);
     __builder.AddComponentParameter(1, "DefaultFocus", 
-    global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(
-        global::MudBlazor.DefaultFocus.FirstChild));
+    global::MudBlazor.DefaultFocus.FirstChild);
     __builder.AddAttribute(2, "DialogContent", 
     (RenderFragment)((__builder2) => {
         __builder2.OpenComponent<MudGrid>(3);
@@ -51,14 +50,14 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
         (RenderFragment)((__builder3) => {
             __builder3.OpenComponent<MudItem>(6);
             __builder3.AddComponentParameter(7, "xs", 
-            global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(12));
+            12);
             __builder3.AddAttribute(8, "ChildContent", 
             (RenderFragment)((__builder4) => {
                 // The uploader gets the view model's own FileUploader, so the file chosen here is
                 // the one UploadFileCommand reads.
                 __builder4.OpenComponent<FileUploader>(9);
                 __builder4.AddComponentParameter(10, "ViewModel", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.FileUploader));
+                this.ViewModel.FileUploader);
                 __builder4.CloseComponent();
             }
             )
@@ -67,7 +66,7 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
             __builder3.AddMarkupContent(11, "\r\n            ");
             __builder3.OpenComponent<MudItem>(12);
             __builder3.AddComponentParameter(13, "xs", 
-            global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(12));
+            12);
             __builder3.AddComponentParameter(14, "Class", 
             "d-flex justify-end");
             __builder3.AddAttribute(15, "ChildContent", 
@@ -91,15 +90,15 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
                 // Disabled while IsProcessing so a second click cannot start another upload before
                 // the first finishes.
                 __builder4.AddComponentParameter(23, "Disabled", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(this.ViewModel.IsProcessing));
+                this.ViewModel.IsProcessing);
                 __builder4.AddComponentParameter(24, "OnClick", 
                 EventCallback.Factory.Create<MouseEventArgs>(this, () => this.ViewModel.UploadFileCommand.HandleExecute(null)));
                 __builder4.AddComponentParameter(25, "Variant", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Variant.Filled));
+                global::MudBlazor.Variant.Filled);
                 __builder4.AddComponentParameter(26, "Color", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Color.Primary));
+                global::MudBlazor.Color.Primary);
                 __builder4.AddComponentParameter(27, "Size", 
-                global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Size.Large));
+                global::MudBlazor.Size.Large);
                 __builder4.AddAttribute(28, "ChildContent", 
                 (RenderFragment)((__builder5) => {
                     // Both branches show the same "Upload" text; the busy branch adds a spinner
@@ -113,9 +112,9 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
                         __builder5.AddComponentParameter(30, "Class", 
                         "ms-n1");
                         __builder5.AddComponentParameter(31, "Size", 
-                        global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(global::MudBlazor.Size.Small));
+                        global::MudBlazor.Size.Small);
                         __builder5.AddComponentParameter(32, "Indeterminate", 
-                        global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck(true));
+                        true);
                         __builder5.CloseComponent();
                         __builder5.AddMarkupContent(33, "\r\n                        ");
                         __builder5.OpenComponent<MudText>(34);

@@ -40,7 +40,7 @@ public class IntegrationDetail : ViewBase<IntegrationDetailPageViewModel>
     if (this.ViewModel.Integration != null)
     {
       __builder.OpenComponent<MelsaTra.Client.Integrations.Views.Components.IntegrationDetailHeader>(8);
-      __builder.AddComponentParameter(9, "ViewModel", (object) this.ViewModel.HeaderViewModel);
+      __builder.AddComponentParameter(9, "ViewModel", this.ViewModel.HeaderViewModel);
       __builder.CloseComponent();
       // The active tab comes from the header view model; any value not listed, including the
       // settings tab, falls through to the detail tab.
@@ -48,7 +48,7 @@ public class IntegrationDetail : ViewBase<IntegrationDetailPageViewModel>
       {
         case MelsaTra.Client.Integrations.Enums.IntegrationDetailTabs.Fields:
           __builder.OpenComponent<MelsaTra.Client.Integrations.Views.Tabs.IntegrationFieldsTab>(10);
-          __builder.AddComponentParameter(11, "Integration", (object) this.ViewModel.Integration);
+          __builder.AddComponentParameter(11, "Integration", this.ViewModel.Integration);
           __builder.CloseComponent();
           break;
         case MelsaTra.Client.Integrations.Enums.IntegrationDetailTabs.Flows:
@@ -56,19 +56,19 @@ public class IntegrationDetail : ViewBase<IntegrationDetailPageViewModel>
           // so this assembly does not reference them directly; a renamed type breaks only at run
           // time.
           __builder.OpenComponent<LazyComponent>(12);
-          __builder.AddComponentParameter(13, "Component", (object) "MelsaTra.Client.Workflow.Views.Tabs.WorkflowListTab");
-          __builder.AddComponentParameter(14, "Parameters", (object) this.ViewModel.TabParameters);
+          __builder.AddComponentParameter(13, "Component", "MelsaTra.Client.Workflow.Views.Tabs.WorkflowListTab");
+          __builder.AddComponentParameter(14, "Parameters", this.ViewModel.TabParameters);
           __builder.CloseComponent();
           break;
         case MelsaTra.Client.Integrations.Enums.IntegrationDetailTabs.Publishes:
           __builder.OpenComponent<LazyComponent>(15);
-          __builder.AddComponentParameter(16, "Component", (object) "MelsaTra.Client.Publishes.Views.Tabs.PublishListTab");
-          __builder.AddComponentParameter(17, "Parameters", (object) this.ViewModel.TabParameters);
+          __builder.AddComponentParameter(16, "Component", "MelsaTra.Client.Publishes.Views.Tabs.PublishListTab");
+          __builder.AddComponentParameter(17, "Parameters", this.ViewModel.TabParameters);
           __builder.CloseComponent();
           break;
         default:
           __builder.OpenComponent<MelsaTra.Client.Integrations.Views.Tabs.IntegrationDetailTab>(18);
-          __builder.AddComponentParameter(19, "Integration", (object) this.ViewModel.Integration);
+          __builder.AddComponentParameter(19, "Integration", this.ViewModel.Integration);
           __builder.CloseComponent();
           break;
       }

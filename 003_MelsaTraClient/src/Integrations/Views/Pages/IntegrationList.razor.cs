@@ -26,11 +26,11 @@ public class IntegrationList : ViewBase<IntegrationListPageViewModel>
     // Header and card list each get their own child view model from the page view model, so they
     // share state through it.
     __builder.OpenComponent<MelsaTra.Client.Integrations.Views.Components.IntegrationListHeader>(6);
-    __builder.AddComponentParameter(7, "ViewModel", (object) this.ViewModel.HeaderViewModel);
+    __builder.AddComponentParameter(7, "ViewModel", this.ViewModel.HeaderViewModel);
     __builder.CloseComponent();
     __builder.AddMarkupContent(8, "\r\n    ");
     __builder.OpenComponent<MelsaTra.Client.Integrations.Views.Components.IntegrationCardList>(9);
-    __builder.AddComponentParameter(10, "ViewModel", (object) this.ViewModel.ListViewModel);
+    __builder.AddComponentParameter(10, "ViewModel", this.ViewModel.ListViewModel);
     __builder.CloseComponent();
     __builder.CloseElement();
   }

@@ -23,16 +23,16 @@ public class IntegrationDetailTab : ViewBase<IntegrationDetailTabViewModel>
             __builder.OpenElement(0, "div");
             __builder.AddAttribute(1, "style", "height: 250px");
             __builder.OpenComponent<MudOverlay>(2);
-            __builder.AddComponentParameter(3, "Visible", (object)true);
-            __builder.AddComponentParameter(4, "DarkBackground", (object)true);
-            __builder.AddComponentParameter(5, "Absolute", (object)true);
+            __builder.AddComponentParameter(3, "Visible", true);
+            __builder.AddComponentParameter(4, "DarkBackground", true);
+            __builder.AddComponentParameter(5, "Absolute", true);
             // The spinner is indeterminate because the loading progress is not known.
             __builder.AddAttribute(6, "ChildContent", (RenderFragment)(__builder2 =>
             {
               __builder2.OpenComponent<MudProgressCircular>(7);
-              __builder2.AddComponentParameter(8, "Color", (object)Color.Primary);
-              __builder2.AddComponentParameter(9, "Size", (object)Size.Large);
-              __builder2.AddComponentParameter(10, "Indeterminate", (object)true);
+              __builder2.AddComponentParameter(8, "Color", Color.Primary);
+              __builder2.AddComponentParameter(9, "Size", Size.Large);
+              __builder2.AddComponentParameter(10, "Indeterminate", true);
               __builder2.CloseComponent();
             }));
             __builder.CloseComponent();
@@ -41,15 +41,15 @@ public class IntegrationDetailTab : ViewBase<IntegrationDetailTabViewModel>
         else
         {
             __builder.OpenComponent<MudPaper>(11);
-            __builder.AddComponentParameter(12, "Elevation", (object)3);
-            __builder.AddComponentParameter(13, "Class", (object)"overflow-y-auto pa-6");
+            __builder.AddComponentParameter(12, "Elevation", 3);
+            __builder.AddComponentParameter(13, "Class", "overflow-y-auto pa-6");
             // Caps the paper below the viewport height so a long form scrolls inside it instead of
             // the page.
-            __builder.AddComponentParameter(14, "style", (object)"max-height: calc(100vh - 135px)");
+            __builder.AddComponentParameter(14, "style", "max-height: calc(100vh - 135px)");
             __builder.AddAttribute(15, "ChildContent", (RenderFragment)(__builder2 =>
             {
               __builder2.OpenComponent<MelsaTra.Client.Integrations.Views.Components.IntegrationForm>(16);
-              __builder2.AddComponentParameter(17, "ViewModel", (object) this.ViewModel.IntegrationForm);
+              __builder2.AddComponentParameter(17, "ViewModel", this.ViewModel.IntegrationForm);
               __builder2.CloseComponent();
             }));
             __builder.CloseComponent();
