@@ -14,8 +14,6 @@ namespace MelsaTra.Client.Integrations.Views.Components;
 /// </summary>
 public class AddIntegrationButton : ViewBase<IntegrationButtonViewModel>
 {
-    #region Nested plumbing
-    
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
     __builder.OpenComponent<MudButton>(0);
@@ -44,6 +42,4 @@ public class AddIntegrationButton : ViewBase<IntegrationButtonViewModel>
     );
     __builder.CloseComponent();
     }
-
-    #endregion
 }

@@ -17,8 +17,6 @@ namespace MelsaTra.Client.Integrations.Views.Components;
 /// </summary>
 public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
 {
-    #region Nested plumbing
-    
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
     // Takes the full row on small screens and a third of the row from md up, giving three cards
@@ -143,6 +141,4 @@ public class IntegrationCard : ChildViewBase<IIntegrationCardViewModel>
     );
     __builder.CloseComponent();
     }
-
-    #endregion
 }

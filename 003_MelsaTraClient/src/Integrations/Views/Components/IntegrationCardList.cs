@@ -12,8 +12,6 @@ namespace MelsaTra.Client.Integrations.Views.Components;
 /// </summary>
 public class IntegrationCardList : ChildViewBase<IIntegrationCardListViewModel>
 {
-    #region Nested plumbing
-    
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
     __builder.OpenComponent<MudGrid>(0);
@@ -114,6 +112,4 @@ public class IntegrationCardList : ChildViewBase<IIntegrationCardListViewModel>
     );
     __builder.CloseComponent();
     }
-
-    #endregion
 }

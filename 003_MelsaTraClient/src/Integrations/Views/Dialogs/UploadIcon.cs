@@ -30,8 +30,6 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
         ViewModel.DialogInstance = DialogInstance;
     }
 
-    #region Nested plumbing
-    
     /// <summary>
     /// Sequence numbers in this tree must stay fixed and unique per frame, since Blazor diffs by
     /// them; renumbering or reusing one makes the renderer rebuild or mismatch components.
@@ -163,6 +161,4 @@ public class UploadIcon : ViewBase<UploadIconDialogViewModel>
     );
     __builder.CloseComponent();
     }
-
-    #endregion
 }
