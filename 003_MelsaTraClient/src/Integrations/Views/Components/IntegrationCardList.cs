@@ -25,10 +25,10 @@ public class IntegrationCardList : ChildViewBase<IIntegrationCardListViewModel>
     (RenderFragment)((__builder2) => {
         // Loading is checked first, so placeholders show even if stale data is present; the empty
         // message appears only after loading ends.
-        if ((!this.ViewModel.IsLoading))
+        if (!this.ViewModel.IsLoading)
         {
         
-            if ((!this.ViewModel.HasNoData))
+            if (!this.ViewModel.HasNoData)
             {
             
                foreach (var integrationCardViewModel in this.ViewModel.Integrations) 
