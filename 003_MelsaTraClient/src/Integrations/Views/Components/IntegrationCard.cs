@@ -3,7 +3,6 @@ using MelsaTra.Client.Components.Shared.Views;
 using MelsaTra.Client.Core.MVVM.Abstraction;
 using MelsaTra.Client.Core.MVVM.Extensions;
 using MelsaTra.Client.Integrations.Interfaces;
-using MelsaTra.Contracts.Models.Integration;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
